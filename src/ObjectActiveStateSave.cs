@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Serializable holder for active state. With no constructor, Active starts false.
+/// </summary>
+[System.Serializable]
+public class ObjectActiveStateSave
+{
+    public bool Active;
+}
