@@ -40,7 +40,7 @@ public class AuraSpikes: UnitEffect
             return;
         }
         // Reflects a fixed amount, stat[0], as magic damage; an empty stat array throws here.
-        unitDoingAttack.TakeDamage(stat[0].amountToChangeStat, 0, 0, WeaponType.Magic);
+        unitDoingAttack.TakeDamage(stat[0].amountToChangeStat, 0, 0, WeaponType.Magic, null);
         // Duratation counts reflected hits, not turns.
         Duratation--;
         if (Duratation <= 0)

@@ -103,6 +103,7 @@ public class Unit
         UnitEquipment = new UnitEquipment();
         unitUpgrade = new UnitUpgrade();
         unitNameString = new LocalizedString();
+        unitSpells = new UnitSpells();
     }
     public virtual void ChangeUnitSettings(UnitData data)
     {

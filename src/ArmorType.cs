@@ -1,0 +1,7 @@
+public enum ArmorType
+{
+    Hat,
+    Clothes,
+    Boots,
+    Accessory
+}

@@ -1,0 +1,11 @@
+public enum BattleState
+{
+    START,
+    PLAYERTURN,
+    ALLYTURN,
+    ENEMYTURN,
+    WAIT,
+    WON,
+    LOST,
+    ESCAPE
+}

@@ -1,0 +1,6 @@
+public enum BattleUIState
+{
+    Main,
+    Target,
+    Spells
+}

@@ -1,0 +1,6 @@
+public enum BattleUnitState
+{
+    Idle,
+    Busy,
+    Slide
+}

@@ -1,0 +1,6 @@
+public interface ISaveStateObject
+{
+    int id { get; }
+    string GetState();
+    void LoadState();
+}

@@ -1,0 +1,4 @@
+public interface IUnitEffect
+{
+    UnitEffect GetEffect(Unit UnitAppliedEffect, Unit UnitInEffect);
+}

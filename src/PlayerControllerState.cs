@@ -1,0 +1,6 @@
+public enum PlayerControllerState
+{
+    Walk,
+    Battle,
+    Dialogue
+}
