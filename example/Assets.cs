@@ -49,9 +49,9 @@ namespace Example
 
             Hero = Unit("Hero", 0, 60, 10, 2, 10, 2, 2, 1, Sword, 0);
             Companion = Unit("Mira", 1, 40, 6, 1, 4, 1, 1, 1, Dagger, 0);
-            Slime = Unit("Slime", 2, 20, 4, 1, 4, 1, 2, 0, SlimeBite, 30);
+            Slime = Unit("Slime", 2, 16, 4, 1, 4, 1, 2, 0, SlimeBite, 30);
             Slime.Set("availableWeapon", new[] { SlimeBite, SlimeSpit });
-            Slime.Set("drop", new[] { new UnitDrop { item = SlimeGel, count = 1, Chance = 50 } });
+            Slime.Set("drop", new[] { new UnitDrop { item = SlimeGel, count = 1, Chance = 50 }, new UnitDrop { item = Herb, count = 1, Chance = 50 } });
             Units.Units = new List<UnitData> { Hero, Companion, Slime };
 
             Slimes = Asset<EnemyPartySO>("Slimes").Set("canEscape", true);
@@ -65,8 +65,81 @@ namespace Example
             Meadow.TimeToTick = 1;
             Meadow.partyTypes = new[] { Slimes, SlimeGuard };
 
-            Spells.spells = new SpellSO[0];
+            Slime.Set("availableActions", new UnitAction[] { Heal(), Act(Effect("Harden", true, 2, new EffectStat { stat = StatToChange.PhysicalDefence, amountToChangeStat = 2, PassiveEffect = true })) });
+
+            AttackSpellSO fireBolt = Spell<AttackSpellSO>("FireBolt", 3);
+            fireBolt.spellWeapon = MagicBolt;
+            EffectSpellSO regeneration = Spell<EffectSpellSO>("Regeneration", 3);
+            regeneration.effects = new BaseUnitEffectSO[]
+            {
+                Effect("Regeneration", true, 3, new EffectStat { stat = StatToChange.CurrentHp, amountToChangeStat = 4 }),
+                Effect("Drowsiness", false, 2, new EffectStat { stat = StatToChange.Reaction, amountToChangeStat = -1, PassiveEffect = true, OnUnitTurnActivate = false }),
+            };
+            AuraSpikesSO spikes = Asset<AuraSpikesSO>("AuraSpikes");
+            spikes.effect = Template<AuraSpikes>("AuraSpikes", true, 2, new EffectStat { amountToChangeStat = 5, OnUnitTurnActivate = false });
+            СleansingEffectSO cleansing = Asset<СleansingEffectSO>("Cleansing");
+            cleansing.effect = Template<СleansingEffect>("Cleansing", true, 1);
+            cleansing.effect.Endless = true;
+            RemoveEffectEffectSO wakeUp = Asset<RemoveEffectEffectSO>("WakeUp");
+            wakeUp.effect = Template<RemoveEffect>("WakeUp", true, 1);
+            wakeUp.effect.OneTimeUse = true;
+            wakeUp.EffectName = "Drowsiness";
+            Spell<EffectSpellSO>("AuraSpikes", 3).effects = new BaseUnitEffectSO[] { spikes };
+            Spell<EffectSpellSO>("Cleansing", 2).effects = new BaseUnitEffectSO[] { cleansing };
+            Spell<EffectSpellSO>("WakeUp", 2).effects = new BaseUnitEffectSO[] { wakeUp };
+            Spells.spells = spells.ToArray();
             Spells.OnAfterDeserialize();
+        }
+
+        readonly List<SpellSO> spells = new List<SpellSO>();
+
+        T Spell<T>(string name, int manaCost) where T : SpellSO
+        {
+            T spell = Asset<T>(name);
+            spell.SpellDatabase = Spells;
+            spell.SpellName = name;
+            spell.SpellNameString = Text("Names", name);
+            spell.SpellDescriptionString = Text("Names", name + "Info");
+            spell.sprite = Sprite(name);
+            spell.ManaCost = manaCost;
+            spells.Add(spell);
+            return spell;
+        }
+
+        // An effect as the inspector holds it inside its asset: a template that the asset copies.
+        static T Template<T>(string name, bool positive, int duration, params EffectStat[] stats) where T : UnitEffect
+        {
+            T effect = (T)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(T));
+            effect.EffectName = name;
+            effect.EffectSprite = Sprite(name);
+            effect.PositiveEffect = positive;
+            effect.EffectLVL = 1;
+            effect.stat = stats;
+            effect.Duratation = duration;
+            return effect;
+        }
+
+        static UnitEffectSO Effect(string name, bool positive, int duration, params EffectStat[] stats)
+        {
+            UnitEffectSO asset = Asset<UnitEffectSO>(name);
+            asset.effect = Template<UnitEffect>(name, positive, duration, stats);
+            return asset;
+        }
+
+        static HealAction Heal()
+        {
+            HealAction heal = Asset<HealAction>("SlimeHeal");
+            heal.ActionPointCost = 2;
+            heal.HealPoints = 5;
+            return heal;
+        }
+
+        static UnitEffectActivateAction Act(BaseUnitEffectSO effect)
+        {
+            UnitEffectActivateAction action = Asset<UnitEffectActivateAction>("SlimeHarden");
+            action.ActionPointCost = 2;
+            action.effect = effect;
+            return action;
         }
 
         T Item<T>(string name, int id) where T : ItemData

@@ -19,6 +19,17 @@ namespace Example
 
         public static void Run(string[] args, TextReader input, TextWriter output)
         {
+            Start(args);
+            string line;
+            while ((line = input.ReadLine()) != null && Execute(line, output))
+            {
+            }
+            Application.Quit();
+        }
+
+        // Makes the assets and scenes and loads Village, with the command line's save folder and seed.
+        public static void Start(string[] args)
+        {
             Host.Reset();
             Application.persistentDataPath = Path.GetFullPath("save");
             for (int i = 0; i + 1 < args.Length; i += 2)
@@ -29,16 +40,16 @@ namespace Example
             Directory.CreateDirectory(Application.persistentDataPath);
             Scenes.Register(new Assets());
             Host.Start(0);
+        }
 
-            string line;
-            while ((line = input.ReadLine()) != null)
-            {
-                string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                if (words.Length == 0) continue;
-                if (words[0] == "quit") break;
-                Command(words, output);
-            }
-            Application.Quit();
+        // Carries out one command line; false for quit.
+        public static bool Execute(string line, TextWriter output)
+        {
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            if (words[0] == "quit") return false;
+            Command(words, output);
+            return true;
         }
 
         static void Command(string[] words, TextWriter output)

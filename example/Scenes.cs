@@ -5,13 +5,14 @@ using System.Collections.Generic;
 using Cinemachine;
 using TMPro;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.Localization.Components;
 using UnityEngine.UI;
 using static Example.Inspector;
 
 namespace Example
 {
-    public class Scenes
+    public partial class Scenes
     {
         readonly Assets a;
         GameObject player;
@@ -34,6 +35,7 @@ namespace Example
             Obj("SlimeField").At(0, 5).AddComponent<BoxCollider2D>().gameObject.AddComponent<EnemyAreaTrigger>().Set("EnemyArea", a.Meadow);
             Exit("ForestExit", 10, 0, "Forest", "FromVillage");
             Obj("VillageEntrance").At(9, 0).AddComponent<AreaEnterance>().Set("transitionName", "FromForest");
+            Story();
         }
 
         void Forest()
@@ -41,6 +43,16 @@ namespace Example
             Managers();
             Exit("VillageExit", -10, 0, "Village", "FromForest");
             Obj("ForestEntrance").At(-9, 0).AddComponent<AreaEnterance>().Set("transitionName", "FromVillage");
+            GameObject wolf = Obj("Wolf").At(-4, 0);
+            wolf.AddComponent<NavMeshAgent>();
+            wolf.AddComponent<EnemyAI>().Set("target", player.transform);
+            // A chest that gives a hat once: it closes itself for good (its active state is saved).
+            GameObject chest = Obj("Chest").At(-9, 3);
+            chest.AddComponent<BoxCollider2D>();
+            UnityEngine.Events.UnityEvent open = chest.AddComponent<TriggerEvent>().Set("EntityTag", "Player").Set("stateInstanceID", 1)
+                .Get<UnityEngine.Events.UnityEvent>("EventToActivate");
+            open.AddPersistentListener(UnityEngine.Object.FindObjectOfType<Inventory>(), "AddItem", a.Hat);
+            open.AddPersistentListener(chest.GetComponent<TriggerEvent>(), "SetState", false);
         }
 
         // A way out: the player's touch loads the other scene at its entrance of that name.
@@ -64,6 +76,7 @@ namespace Example
             AllyParty party = player.AddComponent<AllyParty>();
             Unit hero = new Unit();
             hero.ChangeUnitSettings(a.Hero);
+            foreach (SpellSO spell in a.Spells.spells) hero.UnitSpells.AddSpell(spell);
             party.Units.Add(hero);
             party.AddUnitToParty(a.Companion);
             player.AddComponent<PlayerUnit>().Set("spellDatabase", a.Spells).Set("unitsDatabase", a.Units).Set("AllyParty", party);
@@ -199,6 +212,7 @@ namespace Example
             Button("StatsButton", buttons, statsPanel, "OpenPanel");
             Button("CloseButton", page, statsPanel, "ClosePanel");
             statsPanel.Get<UnityEngine.Events.UnityEvent>("OnPanelOpen").AddPersistentListener(stats, "UpdatePlayerInfo");
+            QuestLog(menu, buttons);
         }
     }
 }

@@ -157,6 +157,7 @@ public class BattleHandler : Singleton<BattleHandler>
             } 
             else
             {
+                state = BattleState.LOST;
                 EndBattle();
             }
 
@@ -206,6 +207,9 @@ public class BattleHandler : Singleton<BattleHandler>
 
     private IEnumerator UnitAttackCoroutine(int PartyID, Unit unit, Party attackedParty)
     {
+        // The chain stops once the battle has ended.
+        if (state == BattleState.START)
+            yield break;
         // An attack happens only when the unit can pay for it; otherwise it waits or passes its
         // turn.
         if (unit.PrepareForAttack())

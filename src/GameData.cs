@@ -38,6 +38,7 @@ public class GameData
             SceneListData.LastSceneID=(SceneManager.GetActiveScene().buildIndex);
             SceneListData.AddScene(SceneManager.GetActiveScene().buildIndex,StateObjects);
         }
+        SceneListData.GetSceneData(SceneManager.GetActiveScene().buildIndex).ObjectActiveStates = new ObjectActiveStateListData(SaveManager.Instance.GetStateObjects());
     }
 
     public void LoadData(IEnumerable<ISaveState> StateObjects)
@@ -47,5 +48,6 @@ public class GameData
         //load Inventory 
         if (SceneListData.IsSceneInList(SceneManager.GetActiveScene().buildIndex)) 
             StateObjectsData = SceneListData.GetSceneData(SceneManager.GetActiveScene().buildIndex).ObjectActivateObjects;
+        SceneListData.GetSceneData(SceneManager.GetActiveScene().buildIndex)?.ObjectActiveStates.Load(StateObjects);
     }
 }

@@ -5,7 +5,6 @@ public class QuestStepEvents : ScriptableObject
 {
     public void StartQuest(QuestInfoSO questSO)
     {
-        // The found QuestManager is not used further.
-        var QuestManager = FindObjectOfType<QuestManager>();
+        GameEventsManager.Instance.questEvents.StartQuest(questSO.id);
     }
 }

@@ -17,6 +17,11 @@ public class SaveManager : Singleton<SaveManager>
         SaveStateObject = Resources.FindObjectsOfTypeAll<MonoBehaviour>().OfType<ISaveStateObject>().ToArray();//search for Monobehavior and Idatabeh
         Loading();
     }
+
+    private void Start()
+    {
+        foreach (ISaveStateObject saveStateObject in SaveStateObject) saveStateObject.LoadState();
+    }
     // ReSharper disable Unity.PerformanceAnalysis
     public void Saveing()
     {
@@ -37,5 +42,6 @@ public class SaveManager : Singleton<SaveManager>
         Saveing();
     }
     public GameData GetGameData() => gameData;
+    public IEnumerable<ISaveState> GetStateObjects() => StateObjects;
     
 }

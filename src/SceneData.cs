@@ -6,6 +6,7 @@ public class SceneData
 {
     public int SceneBuildIndex;
     public StateObjectsData ObjectActivateObjects;
+    public ObjectActiveStateListData ObjectActiveStates;
 
     public SceneData(int SceneId,ISaveStateObject[] StateObjects)
     {

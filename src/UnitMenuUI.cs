@@ -43,39 +43,37 @@ public class UnitMenuUI : MonoBehaviour
         // must reference {0}.
         IntVariable LVLIntVariable = new IntVariable();
         LVLIntVariable.Value = unit.UnitLevel;
-        // Add on a key that already exists throws, so a second UpdateInformation on the same
-        // string event would fail unless the key is removed first.
-        LVLStringEvent.StringReference.Add("0", LVLIntVariable);
+        LVLStringEvent.StringReference["0"] = LVLIntVariable;
         LVLStringEvent.RefreshString();
 
         IntVariable expIntVariable = new IntVariable();
         expIntVariable.Value = unit.UnitExp;
-        ExpStringEvent.StringReference.Add("0", expIntVariable);
+        ExpStringEvent.StringReference["0"] = expIntVariable;
         ExpStringEvent.RefreshString();
 
         IntVariable expToNextLVLIntVariable = new IntVariable();
         expToNextLVLIntVariable.Value = unit.UnitRequiredExp;
-        ExpToNextLVLStringEvent.StringReference.Add("0", expToNextLVLIntVariable);
+        ExpToNextLVLStringEvent.StringReference["0"] = expToNextLVLIntVariable;
         ExpToNextLVLStringEvent.RefreshString();
 
         IntVariable maxStaminaIntVariable = new IntVariable();
         maxStaminaIntVariable.Value = unit.MaxStamina;
-        StaminaStringEvent.StringReference.Add("0", maxStaminaIntVariable);
+        StaminaStringEvent.StringReference["0"] = maxStaminaIntVariable;
         StaminaStringEvent.RefreshString();
 
         IntVariable ReactionIntVariable = new IntVariable();
         ReactionIntVariable.Value = unit.Reaction;
-        ReactionStringEvent.StringReference.Add("0", ReactionIntVariable);
+        ReactionStringEvent.StringReference["0"] = ReactionIntVariable;
         ReactionStringEvent.RefreshString();
 
         IntVariable maxAuraIntVariable = new IntVariable();
         maxAuraIntVariable.Value = unit.MaxAura;
-        AuraStringEvent.StringReference.Add("0", maxAuraIntVariable);
+        AuraStringEvent.StringReference["0"] = maxAuraIntVariable;
         AuraStringEvent.RefreshString();
 
         IntVariable DiscernmentIntIntVariable = new IntVariable();
         DiscernmentIntIntVariable.Value = unit.Discernment;
-        DiscernmentStringEvent.StringReference.Add("0", DiscernmentIntIntVariable);
+        DiscernmentStringEvent.StringReference["0"] = DiscernmentIntIntVariable;
         DiscernmentStringEvent.RefreshString();
 
 
@@ -83,28 +81,28 @@ public class UnitMenuUI : MonoBehaviour
         // depends on the string entry bound to this event.
         IntVariable physicalStrenghtIntVariable = new IntVariable();
         physicalStrenghtIntVariable.Value = unit.PhysicalDefencePercent;
-        PhysicalStrenghtStringEvent.StringReference.Add("0", physicalStrenghtIntVariable);
+        PhysicalStrenghtStringEvent.StringReference["0"] = physicalStrenghtIntVariable;
         PhysicalStrenghtStringEvent.RefreshString();
 
         IntVariable physicalDefenceIntVariable = new IntVariable();
         physicalDefenceIntVariable.Value = unit.PhysicalDefence;
-        PhysicalDefenceStringEvent.StringReference.Add("0", physicalDefenceIntVariable);
+        PhysicalDefenceStringEvent.StringReference["0"] = physicalDefenceIntVariable;
         PhysicalDefenceStringEvent.RefreshString();
 
         // Likewise, the magic strength label shows MagicalDefencePercent.
         IntVariable MagicalStrenghtIntVariable = new IntVariable();
         MagicalStrenghtIntVariable.Value = unit.MagicalDefencePercent;
-        MagicStrenghtStringEvent.StringReference.Add("0", MagicalStrenghtIntVariable);
+        MagicStrenghtStringEvent.StringReference["0"] = MagicalStrenghtIntVariable;
         MagicStrenghtStringEvent.RefreshString();
         
         IntVariable MagicalDefenceIntVariable = new IntVariable();
         MagicalDefenceIntVariable.Value = unit.MagicalDefence;
-        MagicDefenceStringEvent.StringReference.Add("0", MagicalDefenceIntVariable);
+        MagicDefenceStringEvent.StringReference["0"] = MagicalDefenceIntVariable;
         MagicDefenceStringEvent.RefreshString();
 
         IntVariable UpgradePointsIntVariable = new IntVariable();
         UpgradePointsIntVariable.Value = unit.unitUpgrade.UpgradePoints;
-        UpgradePointsStringEvent.StringReference.Add("0", UpgradePointsIntVariable);
+        UpgradePointsStringEvent.StringReference["0"] = UpgradePointsIntVariable;
         UpgradePointsStringEvent.RefreshString();
 
         UnitHpText.text = unit.CurrentHP.ToString() + "/" + unit.MaxHP.ToString();

@@ -51,7 +51,7 @@ namespace UnityEngine
         // Host only: calling `method` on this GameObject's components `delay` seconds after the trigger or bool (null: when the object starts).
         public void AddEvent(string triggerOrBool, float delay, string method)
         {
-            events.Add(new AnimationEventEntry { trigger = triggerOrBool, delay = delay, method = method });
+            events.Add(new AnimationEventEntry { trigger = triggerOrBool ?? "", delay = delay, method = method });
         }
 
         public void SetTrigger(string name) => Fire(name);
@@ -65,7 +65,7 @@ namespace UnityEngine
             if (value && !was) Fire(name);
         }
 
-        private void OnEnable() => Fire(null);
+        private void OnEnable() => Fire("");
 
         private void Fire(string name)
         {

@@ -197,6 +197,8 @@ namespace UnityEngine
         internal static void SendTrigger(GameObject target, string message, Collider2D other)
         {
             if (target == null || !target.activeInHierarchy) return;
+            // Unity's physics step comes after the Start of every new component.
+            RunStarts();
             foreach (Component c in target.components.ToArray())
             {
                 MethodInfo m = FindMethod(c.GetType(), message, typeof(Collider2D));
@@ -473,14 +475,7 @@ namespace UnityEngine
             Input.down.Clear();
             Input.down.UnionWith(Input.pending);
             Input.pending.Clear();
-            foreach (Component c in components.ToArray())
-            {
-                if (!c.started && c.enabledSent && !c.destroyed)
-                {
-                    c.started = true;
-                    Send(c, "Start");
-                }
-            }
+            RunStarts();
             foreach (Component c in components.ToArray())
             {
                 if (c.started && c.enabledSent && !c.destroyed) Send(c, "Update");
@@ -490,6 +485,19 @@ namespace UnityEngine
             FlushDestroys();
             if (pendingLoad != null) LoadNow(pendingLoad);
             Input.down.Clear();
+        }
+
+        // Start, once, for enabled components that have not had it yet (a freshly loaded scene's).
+        internal static void RunStarts()
+        {
+            foreach (Component c in components.ToArray())
+            {
+                if (!c.started && c.enabledSent && !c.destroyed)
+                {
+                    c.started = true;
+                    Send(c, "Start");
+                }
+            }
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)

@@ -16,9 +16,9 @@ public class BuildTests
         axe.WeaponType = WeaponType.Physical;
         axe.Set("damage", 12).Set("armorIgnore", 1).Set("armorIgnoreDamage", 2);
 
-        // Slime: 20 HP, physical defence 2. 12 - (2 - 1) + 2 = 13.
+        // Slime: 16 HP, physical defence 2. 12 - (2 - 1) + 2 = 13.
         Assert.False(axe.Attack(hero, ref slime));
-        Assert.Equal(7, slime.CurrentHP);
+        Assert.Equal(3, slime.CurrentHP);
         Assert.True(axe.Attack(hero, ref slime));
         Assert.Equal(0, slime.CurrentHP);
     }

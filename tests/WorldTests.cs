@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Walking, scene changes, the Forest's wolf, and saving and loading across runs.
+public class WorldTests
+{
+    static Unit Hero => PlayerUnit.Instance.AllyParty.PlayerUnit;
+    static Vector3 At => PlayerController.Instance.transform.position;
+
+    static string NewDir() => Path.Combine(Path.GetTempPath(), "rpg-world-" + Guid.NewGuid().ToString("N"));
+
+    [Fact]
+    public void PlayerWalksCellByCellAndStandsInBattle()
+    {
+        string output = Play.Run("axis 1 0\nwait 1\ninspect Player\ninspect MovePoint\naxis 0 0\nwait 0.5\n"
+            + "enter SlimeField\nwait 10\naxis 0 1\nwait 1\ninspect Player\n");
+
+        Assert.Contains("Player at (4.92, 0.00, 0.00)", output);
+        Assert.Contains("MovePoint at (5.00, 0.00, 0.00)", output);
+        Assert.Contains("Player at (5.00, 0.00, 0.00)", output.Substring(output.IndexOf("MovePoint at")));
+        Assert.Equal(PlayerControllerState.Battle, PlayerController.Instance.State);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void SceneChangeSavesAndKeepsTheParty()
+    {
+        string dir = NewDir();
+        Play.Start("", dir);
+        Hero.AddExp(30);
+        int spells = Hero.UnitSpells.Spells.Count;
+
+        string output = Play.Do("enter ForestExit\nwait 0.1\nshow\nenter Chest\nwait 0.1\n");
+        Assert.Contains("scene: Forest", output);
+        Assert.True(File.Exists(Path.Combine(dir, "SaveData.dat")));
+        Assert.Equal(new Vector3(-9, 0, 0), At);
+        Assert.Equal(1, Inventory.Instance.TryToGetItemCount(7));
+
+        output = Play.Do("enter VillageExit\nwait 0.1\ninspect ForestExit\n");
+        Assert.Contains("ForestExit at", output);
+        Assert.Equal("Village", SceneManager.GetActiveScene().name);
+        Assert.Equal(new Vector3(9, 0, 0), At);
+        Assert.Equal(new[] { "Hero", "Mira" }, PlayerUnit.Instance.AllyParty.Units.Select(u => u.UnitName));
+        Assert.Equal(30, Hero.UnitExp);
+        Assert.Equal(60, Hero.MaxHP);
+        Assert.Equal(spells, Hero.UnitSpells.Spells.Count);
+        Assert.Equal(1, Inventory.Instance.TryToGetItemCount(7));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void WolfWalksToThePlayerOneCellAtATime()
+    {
+        Play.Start("enter ForestExit\nwait 0.2\n");
+        GameObject wolf = UnityEngine.Object.FindObjectOfType<EnemyAI>().gameObject;
+        Vector3 step = wolf.GetComponent<NavMeshAgent>().destination;
+        Assert.Equal(new Vector3(-5, 0, 0), step);
+        Assert.InRange(wolf.transform.position.x, -5f, -4f);
+
+        Play.Do("wait 3\n");
+        Assert.Equal(At, wolf.transform.position);
+        Assert.Equal(new Vector3(-9, 0, 0), At);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void QuitSavesAndTheNextRunLoadsIt()
+    {
+        string dir = NewDir();
+        Play.Start("wait 0.1\n", dir);
+        Assert.Equal(Vector3.zero, At);
+        Assert.Equal(0, Hero.UnitExp);
+        Hero.AddExp(30);
+        Play.Do("enter Elder\nwait 2\npress Jump\nclick Answer(Clone) 1\npress Jump\n" // takes the slime quest
+            + "enter ForestExit\nwait 0.1\nenter Chest\nenter VillageExit\nwait 0.1\naxis 0 1\nwait 0.5\naxis 0 0\nwait 0.5\n");
+        Vector3 stood = At;
+        Application.Quit();
+
+        string output = Play.Start("wait 0.1\ninspect Player\ninspect WisdomCheck\nenter Elder\nwait 2\nshow\n", dir);
+        Assert.Contains("Player at " + stood, output);
+        Assert.Equal(30, Hero.UnitExp);
+        Assert.Equal(1, Inventory.Instance.TryToGetItemCount(7));
+        Assert.Equal(QuestState.IN_PROGRESS, QuestManager.Instance.GetQuestMap()["SlimeQuest"].state);
+        Assert.Contains("no active object: WisdomCheck", output);
+        Assert.Contains("Line: Have you dealt with the slimes?", output);
+
+        output = Play.Do("press Jump\nenter ForestExit\nwait 0.1\ninspect Chest\ninspect VillageExit\n");
+        Assert.Contains("no active object: Chest", output);
+        Assert.Contains("VillageExit at", output);
+        Assert.Empty(Host.Exceptions);
+    }
+}
