@@ -27,6 +27,7 @@ namespace Example
         Scenes(Assets assets)
         {
             a = assets;
+            StoryAssets();
         }
 
         void Village()
@@ -112,7 +113,7 @@ namespace Example
             GameObject answer = Host.Prefab("Answer");
             answer.AddComponent<Image>();
             Label("Text", answer.transform);
-            Obj("DialogueManager").AddComponent<DialogueManager>()
+            Obj("DialogueManager").AddComponent<DialogueManager>().Set("database", dialogues)
                 .Set("dialogueObject", panel).Set("DialogueLineStringEvent", line).Set("SpeakerStringEvent", speaker)
                 .Set("SpeakerNameText", speaker.GetComponent<TextMeshProUGUI>()).Set("DialogueLineText", line.GetComponent<TextMeshProUGUI>())
                 .Set("SpeakerImage", Obj("SpeakerImage", panel.transform).AddComponent<Image>())

@@ -10,9 +10,8 @@ namespace Example
 {
     public partial class Scenes
     {
-        // The story's assets, made once with the first scene built (before any Awake, so
+        // The story's assets, made with the scenes' registration (before any Awake, so
         // QuestManager finds the quests under Resources "Quests").
-        bool storyMade;
         Speaker elder;
         DialogueDatabase dialogues;
         Dialogue greeting, keen, report, herbsOffer, herbsReport;
@@ -24,8 +23,6 @@ namespace Example
 
         void StoryAssets()
         {
-            if (storyMade) return;
-            storyMade = true;
             elder = Asset<Speaker>("Elder");
             elder.speakerLocalizedString = Text("Story", "Elder");
             elder.SpeakerSprite = Sprite("Elder");
@@ -143,8 +140,6 @@ namespace Example
 
         void Story()
         {
-            StoryAssets();
-            Object.FindObjectOfType<DialogueManager>().database = dialogues;
 
             // The Elder: talking starts its dialogue; its points start and finish the quests.
             GameObject elderObject = Obj("Elder").At(3, 2);
@@ -197,7 +192,6 @@ namespace Example
         // its label) when the quests first report their states, at the scene's first frame.
         void QuestLog(GameObject menu, Transform buttons)
         {
-            StoryAssets();
             GameObject log = Obj("QuestLog", menu.transform);
             Transform list = Obj("QuestList", log.transform).transform;
             GameObject page = Obj("QuestPage", log.transform, false);

@@ -38,22 +38,25 @@ public class QuestTests
     [Fact]
     public void SlimeQuestGoesFromOfferToRewardOnce()
     {
+        const string Attack = "click AttackButton\nclick EnemyPanel(Clone) 1\nwait 3\n";
         string offered = Play.Start("wait 0.1\nshow\n"), taken = Play.Do(TakeSlimeQuest + "show\n");
-        KillSlimes(2);
+        Play.Do("enter SlimeField\nwait 10\n" + Attack + Attack + "click SkipButton\nwait 15\n" + Attack + Attack + "wait 2\nexit SlimeField\n");
+        Assert.Equal(QuestState.IN_PROGRESS, Get("SlimeQuest").state);
+        int herbs = Count("Herb"); // the slimes may drop some
         string done = Play.Do(Report + "show\n");
 
         Assert.Contains("Elder/QuestIcon/CanStart: !", offered);
         Assert.DoesNotContain("CanStart", taken);
         Assert.Equal(QuestState.FINISHED, Get("SlimeQuest").state);
         Assert.Equal(2, Hero.UnitLevel);
-        Assert.Equal(50, Hero.UnitExp);
-        Assert.Equal(2, Count("Herb"));
+        Assert.Equal(110, Hero.UnitExp); // 60 from the battle, 100 from the quest, 50 spent on the level
+        Assert.Equal(herbs + 2, Count("Herb"));
         // The herb quest, gated by this one and level 2, may start now at the Elder.
         Assert.Equal(QuestState.CAN_START, Get("HerbQuest").state);
         Assert.Contains("Elder/HerbQuest/QuestIcon/CanStart: !", done);
 
         GameEventsManager.Instance.questEvents.FinishQuest("SlimeQuest");
-        Assert.Equal(2, Count("Herb"));
+        Assert.Equal(herbs + 2, Count("Herb"));
     }
 
     [Fact]
