@@ -150,7 +150,8 @@ public class BattleHandler : Singleton<BattleHandler>
             {
                 yield return new WaitForSeconds(1f);
                 selectedEnemyUnit = OnSelectedEnemyIdChange(GetFirstEnemy());
-                if (enemyParty.IsAllUnitsLost())
+                // A battle that the turn chain has already ended is not ended again.
+                if (enemyParty.IsAllUnitsLost() && state != BattleState.START)
                 {
                     EndBattle();
                 }

@@ -138,4 +138,18 @@ public class BattleTests
         Assert.True(slime.TakeDamage(9, 9, 0, WeaponType.Physical, hero));
         Assert.Equal(0, slime.CurrentHP);
     }
+
+    [Fact]
+    public void CompanionsKillEndsTheBattleOnceAndTheChainStops()
+    {
+        Play.Start(Encounter, seed: 2);
+        BattleHandler.Instance.EnemyParty.Units[0].Set("currentHP", 3);
+        Play.Do("click SkipButton\nwait 4\n");
+
+        Assert.Equal(BattleState.START, BattleHandler.Instance.state);
+        Assert.Equal(30, Hero.UnitExp);
+        Play.Do("exit SlimeField\nwait 3\n");
+        Assert.Equal(30, Hero.UnitExp);
+        Assert.Equal(BattleState.START, BattleHandler.Instance.state);
+    }
 }
