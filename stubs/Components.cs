@@ -16,14 +16,13 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
+        public bool flipX;
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
         private bool playing;
 
         public bool isPlaying => playing;
@@ -78,24 +77,18 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
-        public Vector2 velocity;
-        public Vector2 position => transform.position;
-        public void MovePosition(Vector2 p) => transform.position = p;
     }
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
     }
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
     }
 
     public class CircleCollider2D : Collider2D
     {
-        public float radius = 0.5f;
     }
 }
 
@@ -154,6 +147,5 @@ namespace Cinemachine
     public class CinemachineVirtualCamera : UnityEngine.MonoBehaviour
     {
         public UnityEngine.Transform Follow;
-        public UnityEngine.Transform LookAt;
     }
 }

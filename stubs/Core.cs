@@ -286,7 +286,6 @@ namespace UnityEngine
             set { Engine.SetEnabled(this, value); }
         }
 
-        public bool isActiveAndEnabled => isEnabled && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

@@ -65,7 +65,6 @@ namespace UnityEngine
             else Engine.Select(go);
         }
 
-        public static GameObject Selected => Engine.selected;
 
         public static void TriggerEnter(GameObject target, Collider2D other) => Engine.SendTrigger(target, "OnTriggerEnter2D", other);
         public static void TriggerExit(GameObject target, Collider2D other) => Engine.SendTrigger(target, "OnTriggerExit2D", other);
@@ -75,7 +74,6 @@ namespace UnityEngine
             return Engine.objects.FindAll(g => !g.destroyed && Engine.IsScene(g));
         }
 
-        public static bool QuitRequested => Engine.quit;
         public static List<Exception> Exceptions { get; } = new List<Exception>();
     }
 
@@ -107,7 +105,7 @@ namespace UnityEngine
         internal static SceneEntry active, pendingLoad;
         internal static int nextId, frame, loadMark = int.MaxValue;
         internal static double time;
-        internal static bool loading, quit;
+        internal static bool loading;
         internal static GameObject selected;
 
         internal static void Reset()
@@ -126,7 +124,7 @@ namespace UnityEngine
             nextId = frame = 0;
             loadMark = int.MaxValue;
             time = 0;
-            loading = quit = false;
+            loading = false;
             selected = null;
             Time.deltaTime = 0;
             Time.timeScale = 1;
@@ -632,7 +630,6 @@ namespace UnityEngine
             {
                 if (c.awoken && !c.destroyed && IsScene(c.go) && c.go.activeInHierarchy) Send(c, "OnApplicationQuit");
             }
-            quit = true;
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity: Localization (string tables read from StringTables/<Table>.txt, localized strings with {name} variables, the string event component).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -88,7 +87,7 @@ namespace UnityEngine.Localization
     }
 
     [Serializable]
-    public class LocalizedString : IVariable, IEnumerable<KeyValuePair<string, IVariable>>
+    public class LocalizedString : IVariable
     {
         public delegate void ChangeHandler(string value);
 
@@ -127,10 +126,6 @@ namespace UnityEngine.Localization
 
         public void Add(string name, IVariable variable) => Variables.Add(name, variable);
         public bool Remove(string name) => Variables.Remove(name);
-        public bool ContainsKey(string name) => Variables.ContainsKey(name);
-        public bool TryGetValue(string name, out IVariable variable) => Variables.TryGetValue(name, out variable);
-        public int Count => Variables.Count;
-        public void Clear() => Variables.Clear();
 
         public IVariable this[string name]
         {
@@ -150,8 +145,6 @@ namespace UnityEngine.Localization
 
         public void RefreshString() => StringChanged?.Invoke(GetLocalizedString());
         public object GetSourceValue() => GetLocalizedString();
-        public IEnumerator<KeyValuePair<string, IVariable>> GetEnumerator() => Variables.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         public override string ToString() => TableReference + "/" + TableEntryReference;
     }
 }
@@ -160,23 +153,10 @@ namespace UnityEngine.Localization.Settings
 {
     public static class LocalizationSettings
     {
-        private static Locale selected;
-
         public static event Action<Locale> SelectedLocaleChanged;
-
-        public static Locale SelectedLocale
-        {
-            get { return selected; }
-            set
-            {
-                selected = value;
-                SelectedLocaleChanged?.Invoke(value);
-            }
-        }
 
         internal static void Reset()
         {
-            selected = null;
             SelectedLocaleChanged = null;
         }
     }

@@ -199,12 +199,6 @@ namespace UnityEngine
             return result;
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            JsonConvert.PopulateObject(json, objectToOverwrite, settings);
-            Serializer.Fill(objectToOverwrite);
-        }
-
         private sealed class UnityContractResolver : DefaultContractResolver
         {
             protected override JsonContract CreateContract(Type t)

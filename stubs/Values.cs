@@ -59,7 +59,6 @@ namespace UnityEngine
         public static Vector3 one => new Vector3(1, 1, 1);
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
         public float sqrMagnitude => x * x + y * y + z * z;
-        public Vector3 normalized => magnitude > 1E-05f ? this / magnitude : zero;
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
@@ -117,11 +116,7 @@ namespace UnityEngine
         }
 
         public static Color white => new Color(1, 1, 1, 1);
-        public static Color black => new Color(0, 0, 0, 1);
-        public static Color red => new Color(1, 0, 0, 1);
         public static Color green => new Color(0, 1, 0, 1);
-        public static Color blue => new Color(0, 0, 1, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
         public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
         public static bool operator ==(Color x, Color y) => x.Equals(y);
         public static bool operator !=(Color x, Color y) => !x.Equals(y);
@@ -161,7 +156,6 @@ namespace UnityEngine
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0, 1);
-        public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
     }
 
     public static class Random
@@ -179,7 +173,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float time => (float)Engine.time;
-        public static int frameCount => Engine.frame;
     }
 
     public static class Debug
@@ -187,7 +180,6 @@ namespace UnityEngine
         public static void Log(object message) => Console.Error.WriteLine(message ?? "Null");
         public static void LogWarning(object message) => Console.Error.WriteLine(message ?? "Null");
         public static void LogError(object message) => Console.Error.WriteLine(message ?? "Null");
-        public static void LogException(Exception e) => Engine.Report(e);
     }
 
     public static class Input
@@ -198,7 +190,6 @@ namespace UnityEngine
 
         public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
         public static float GetAxisRaw(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-        public static float GetAxis(string axisName) => GetAxisRaw(axisName);
     }
 
     public static class Application
@@ -216,7 +207,6 @@ namespace UnityEngine
             set { savePath = value; }
         }
 
-        public static bool isPlaying => true;
         public static void Quit() => Engine.Quit();
     }
 
