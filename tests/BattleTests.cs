@@ -26,6 +26,7 @@ public class BattleTests
         Assert.Contains("Info: Choose an action.", output);
         Assert.Equal(BattleState.PLAYERTURN, BattleHandler.Instance.state);
         Assert.Equal(PlayerControllerState.Battle, PlayerController.Instance.State);
+        Assert.Equal("AllyStation0", Hero.UnitGameObject.transform.parent.gameObject.name);
     }
 
     [Fact]
@@ -70,6 +71,7 @@ public class BattleTests
         Assert.Contains("Music: plays Peaceful", output);
         Assert.DoesNotContain("BattlePanel", output);
         Assert.Equal(BattleState.START, BattleHandler.Instance.state);
+        Assert.DoesNotContain(Host.SceneObjects(), o => o.name == "SlimeUnit(Clone)");
         Assert.Equal(2, Hero.UnitLevel); // 2 x 30 exp over the 50 needed
         Assert.Equal(10, Hero.UnitExp);
         Assert.Equal(PlayerControllerState.Walk, PlayerController.Instance.State);
