@@ -6,6 +6,7 @@ using Cinemachine;
 using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.Events;
 using UnityEngine.Localization.Components;
 using UnityEngine.UI;
 using static Example.Inspector;
@@ -34,7 +35,7 @@ namespace Example
         {
             Managers();
             Obj("SlimeField").At(0, 5).AddComponent<BoxCollider2D>().gameObject.AddComponent<EnemyAreaTrigger>().Set("EnemyArea", a.Meadow);
-            Exit("ForestExit", 10, 0, "Forest", "FromVillage");
+            Exit("ForestExit", 10, 0, 2, "Forest", "FromVillage");
             Obj("VillageEntrance").At(9, 0).AddComponent<AreaEnterance>().Set("transitionName", "FromForest");
             Story();
         }
@@ -42,28 +43,23 @@ namespace Example
         void Forest()
         {
             Managers();
-            Exit("VillageExit", -10, 0, "Village", "FromForest");
+            Exit("VillageExit", -10, 0, 3, "Village", "FromForest");
             Obj("ForestEntrance").At(-9, 0).AddComponent<AreaEnterance>().Set("transitionName", "FromVillage");
             GameObject wolf = Obj("Wolf").At(-4, 0);
             wolf.AddComponent<NavMeshAgent>();
             wolf.AddComponent<EnemyAI>().Set("target", player.transform);
             // A chest that gives a hat once: it closes itself for good (its active state is saved).
             GameObject chest = Obj("Chest").At(-9, 3);
-            chest.AddComponent<BoxCollider2D>();
-            UnityEngine.Events.UnityEvent open = chest.AddComponent<TriggerEvent>().Set("EntityTag", "Player").Set("stateInstanceID", 1)
-                .Get<UnityEngine.Events.UnityEvent>("EventToActivate");
-            open.AddPersistentListener(UnityEngine.Object.FindObjectOfType<Inventory>(), "AddItem", a.Hat);
-            open.AddPersistentListener(chest.GetComponent<TriggerEvent>(), "SetState", false);
+            TriggerEvent open = Trigger(chest, 1);
+            Wire(open.Get<UnityEvent>("EventToActivate"), (UnityEngine.Object.FindObjectOfType<Inventory>(), "AddItem", a.Hat), (open, "SetState", false));
         }
 
         // A way out: the player's touch loads the other scene at its entrance of that name.
-        void Exit(string name, float x, float y, string scene, string transition)
+        void Exit(string name, float x, float y, int stateId, string scene, string transition)
         {
             GameObject exit = Obj(name).At(x, y);
-            exit.AddComponent<BoxCollider2D>();
             AreaExit areaExit = exit.AddComponent<AreaExit>().Set("sceneToLoad", scene).Set("sceneTransitionName", transition);
-            TriggerEvent trigger = exit.AddComponent<TriggerEvent>().Set("EntityTag", "Player");
-            trigger.Get<UnityEngine.Events.UnityEvent>("EventToActivate").AddPersistentListener(areaExit, "OnAreaEnter");
+            Wire(Trigger(exit, stateId).Get<UnityEvent>("EventToActivate"), (areaExit, "OnAreaEnter", null));
         }
 
         void Managers()
@@ -212,7 +208,7 @@ namespace Example
             MenuPanel statsPanel = Obj("StatsMenu", menu.transform).AddComponent<MenuPanel>().Set("PanelName", "Stats").Set("PanelGameObject", statsPage);
             Button("StatsButton", buttons, statsPanel, "OpenPanel");
             Button("CloseButton", page, statsPanel, "ClosePanel");
-            statsPanel.Get<UnityEngine.Events.UnityEvent>("OnPanelOpen").AddPersistentListener(stats, "UpdatePlayerInfo");
+            statsPanel.Get<UnityEvent>("OnPanelOpen").AddPersistentListener(stats, "UpdatePlayerInfo");
             QuestLog(menu, buttons);
         }
     }
