@@ -21,7 +21,7 @@ namespace Example
         public EnemyPartySO Slimes, SlimeGuard;
         public EnemyAreaSO Meadow;
         public AudioClip[] Music = { Clip("Peaceful"), Clip("Combat") };
-        public GameObject DamageText, EffectCell, PointCell, EnemyPanel, SpellCell, TargetCell;
+        public GameObject DamageText, EffectCell, PointCell, EnemyPanel, SpellCell, TargetCell, Answer;
 
         public Assets()
         {
@@ -35,6 +35,9 @@ namespace Example
             EnemyPanel = Cell("EnemyPanel");
             SpellCell = Cell("SpellCell");
             TargetCell = Cell("TargetCell");
+            Answer = Host.Prefab("Answer");
+            Answer.AddComponent<Image>();
+            Label("Text", Answer.transform);
 
             GameObject slash = Projectile("Slash");
             Sword = Weapon("Sword", 0, WeaponType.Physical, 12, 3, slash);

@@ -106,21 +106,19 @@ namespace Example
             GameObject panel = Obj("DialoguePanel", null, false);
             LocalizeStringEvent speaker = Localized("Speaker", panel.transform);
             LocalizeStringEvent line = Localized("Line", panel.transform);
-            GameObject answer = Host.Prefab("Answer");
-            answer.AddComponent<Image>();
-            Label("Text", answer.transform);
             Obj("DialogueManager").AddComponent<DialogueManager>().Set("database", dialogues)
                 .Set("dialogueObject", panel).Set("DialogueLineStringEvent", line).Set("SpeakerStringEvent", speaker)
                 .Set("SpeakerNameText", speaker.GetComponent<TextMeshProUGUI>()).Set("DialogueLineText", line.GetComponent<TextMeshProUGUI>())
                 .Set("SpeakerImage", Obj("SpeakerImage", panel.transform).AddComponent<Image>())
-                .Set("AnswersParent", Obj("Answers", panel.transform).transform).Set("AnswerPrefab", answer);
+                .Set("AnswersParent", Obj("Answers", panel.transform).transform).Set("AnswerPrefab", a.Answer);
         }
 
         UnitInfoHUD Hud(string name, Transform parent)
         {
             Transform hud = Obj(name, parent).transform;
+            LocalizeStringEvent unitName = Localized("Name", hud);
             return hud.gameObject.AddComponent<UnitInfoHUD>()
-                .Set("unitNameText", Label("Name", hud)).Set("unitNameEvent", Localized("Name", hud))
+                .Set("unitNameText", unitName.GetComponent<TextMeshProUGUI>()).Set("unitNameEvent", unitName)
                 .Set("unitLVLText", Label("Level", hud)).Set("unitHPText", Label("HP", hud))
                 .Set("unitHPSlider", Obj("HPSlider", hud).AddComponent<Slider>()).Set("UnitImage", Obj("Portrait", hud).AddComponent<Image>())
                 .Set("EffectGridTransform", Obj("Effects", hud).transform).Set("EffectCellPrefab", a.EffectCell);
