@@ -23,11 +23,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        private bool playing;
-
-        public bool isPlaying => playing;
-        public void Play() => playing = clip != null;
-        public void Stop() => playing = false;
+        public void Play()
+        {
+        }
 
         public void PlayOneShot(AudioClip oneShot)
         {

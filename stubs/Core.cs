@@ -69,14 +69,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null, true);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, null, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object => (T)Engine.Clone(original, parent, null, worldSpace);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, null, position, true);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Clone(original, parent, position, true);
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, null, true);
-        public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent, null, false);
-        public static Object Instantiate(Object original, Transform parent, bool worldSpace) => Engine.Clone(original, parent, null, worldSpace);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, position, true);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Engine.Clone(original, parent, position, true);
 
         public static void Destroy(Object obj)
         {
@@ -143,11 +136,6 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             Engine.SetActive(this, value);
-        }
-
-        public bool CompareTag(string t)
-        {
-            return tag == t;
         }
 
         public T AddComponent<T>() where T : Component => (T)Engine.AddComponent(this, typeof(T));
@@ -226,14 +214,13 @@ namespace UnityEngine
             set { go.tag = value; }
         }
 
-        public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -243,19 +230,11 @@ namespace UnityEngine
         {
         }
 
-        public Vector3 localPosition
-        {
-            get { return local; }
-            set { local = value; }
-        }
-
         public Vector3 position
         {
             get { return parentT == null ? local : parentT.position + local; }
             set { local = parentT == null ? value : value - parentT.position; }
         }
-
-        public Quaternion rotation { get; set; } = Quaternion.identity;
 
         public Transform parent
         {
@@ -269,11 +248,6 @@ namespace UnityEngine
         public void SetParent(Transform p) => Engine.SetParent(this, p, true);
         public void SetParent(Transform p, bool worldPositionStays) => Engine.SetParent(this, p, worldPositionStays);
         public Transform GetChild(int index) => children[index];
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
-        }
     }
 
     public class Behaviour : Component
@@ -291,16 +265,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Engine.coroutines.ToArray())
-            {
-                if (c.routine == routine) Engine.StopCoroutine(c);
-            }
-        }
-
         public void StopAllCoroutines() => Engine.StopAll(this);
     }
 
@@ -320,8 +284,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal bool done, nested;
-        internal Coroutine waitingOn;
+        internal bool done;
         internal double resumeAt = -1;
         internal int yieldFrame;
     }

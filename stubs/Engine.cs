@@ -512,10 +512,9 @@ namespace UnityEngine
             return c;
         }
 
+        // Runs the routine to its next yield: null waits a frame, WaitForSeconds scaled time.
         private static void Step(Coroutine c)
         {
-            if (c.done) return;
-            c.waitingOn = null;
             c.resumeAt = -1;
             bool more;
             try
@@ -527,25 +526,8 @@ namespace UnityEngine
                 Report(e);
                 more = false;
             }
-            if (!more)
-            {
-                c.done = true;
-                foreach (Coroutine p in coroutines.ToArray())
-                {
-                    if (p.waitingOn == c) Step(p);
-                }
-                return;
-            }
-            object y = c.routine.Current;
-            if (y is WaitForSeconds w) c.resumeAt = time + w.seconds;
-            else if (y is Coroutine k) c.waitingOn = k;
-            else if (y is IEnumerator e)
-            {
-                Coroutine child = new Coroutine { owner = c.owner, routine = e, nested = true };
-                coroutines.Add(child);
-                c.waitingOn = child;
-                Step(child);
-            }
+            if (!more) c.done = true;
+            else if (c.routine.Current is WaitForSeconds w) c.resumeAt = time + w.seconds;
             else c.yieldFrame = frame;
         }
 
@@ -554,17 +536,10 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.done) continue;
-                bool ready = c.waitingOn != null ? c.waitingOn.done : c.resumeAt >= 0 ? time + 1e-6 >= c.resumeAt : frame > c.yieldFrame;
+                bool ready = c.resumeAt >= 0 ? time + 1e-6 >= c.resumeAt : frame > c.yieldFrame;
                 if (ready) Step(c);
             }
             coroutines.RemoveAll(c => c.done);
-        }
-
-        internal static void StopCoroutine(Coroutine c)
-        {
-            if (c == null || c.done) return;
-            c.done = true;
-            if (c.waitingOn != null && c.waitingOn.nested) StopCoroutine(c.waitingOn);
         }
 
         internal static void StopAll(MonoBehaviour owner)
