@@ -119,8 +119,7 @@ namespace UnityEngine.EventSystems
 
     public enum EventTriggerType
     {
-        PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll,
-        UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel,
+        PointerClick,
     }
 
     public class UIBehaviour : MonoBehaviour
@@ -143,11 +142,7 @@ namespace UnityEngine.EventSystems
 
         [SerializeField] private List<Entry> m_Delegates = new List<Entry>();
 
-        public List<Entry> triggers
-        {
-            get { return m_Delegates; }
-            set { m_Delegates = value; }
-        }
+        public List<Entry> triggers => m_Delegates;
     }
 }
 
@@ -181,11 +176,7 @@ namespace UnityEngine.UI
 
         [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick
-        {
-            get { return m_OnClick; }
-            set { m_OnClick = value; }
-        }
+        public ButtonClickedEvent onClick => m_OnClick;
     }
 
     public class Slider : Selectable
