@@ -10,8 +10,6 @@ public class BattleTests
     const string Encounter = "enter SlimeField\nwait 7\nshow\nwait 3\n";
     const string Attack = "click AttackButton\nclick EnemyPanel(Clone) 1\nwait 3\n";
 
-    static Unit Hero => PlayerUnit.Instance.AllyParty.PlayerUnit;
-
     [Fact]
     public void WalkingInTheFieldStartsABattle()
     {
@@ -26,7 +24,7 @@ public class BattleTests
         Assert.Contains("Info: Choose an action.", output);
         Assert.Equal(BattleState.PLAYERTURN, BattleHandler.Instance.state);
         Assert.Equal(PlayerControllerState.Battle, PlayerController.Instance.State);
-        Assert.Equal("AllyStation0", Hero.UnitGameObject.transform.parent.gameObject.name);
+        Assert.Equal("AllyStation0", Play.Hero.UnitGameObject.transform.parent.gameObject.name);
     }
 
     [Fact]
@@ -57,9 +55,9 @@ public class BattleTests
         string output = Play.Run(Encounter + Attack + "click SkipButton\nwait 15\nshow\n");
 
         Assert.Contains("DamageText(Clone): -3", output); // the companion's dagger on a slime
-        Assert.True(Hero.CurrentHP < 60);
+        Assert.True(Play.Hero.CurrentHP < 60);
         Assert.Equal(BattleState.PLAYERTURN, BattleHandler.Instance.state);
-        Assert.Equal(new[] { 5, 5 }, Hero.AvaiableUnitPoints);
+        Assert.Equal(new[] { 5, 5 }, Play.Hero.AvaiableUnitPoints);
     }
 
     [Fact]
@@ -72,8 +70,8 @@ public class BattleTests
         Assert.DoesNotContain("BattlePanel", output);
         Assert.Equal(BattleState.START, BattleHandler.Instance.state);
         Assert.DoesNotContain(Host.SceneObjects(), o => o.name == "SlimeUnit(Clone)");
-        Assert.Equal(2, Hero.UnitLevel); // 2 x 30 exp over the 50 needed
-        Assert.Equal(10, Hero.UnitExp);
+        Assert.Equal(2, Play.Hero.UnitLevel); // 2 x 30 exp over the 50 needed
+        Assert.Equal(10, Play.Hero.UnitExp);
         Assert.Equal(PlayerControllerState.Walk, PlayerController.Instance.State);
         Assert.Equal(Vector3.zero, GameObject.FindWithTag("MainCamera").transform.position);
     }
@@ -97,7 +95,7 @@ public class BattleTests
         Assert.True(File.Exists(Path.Combine(save, "SaveData.dat")));
 
         Play.Start(Encounter, save, seed: 2);
-        Hero.Set("currentHP", 1);
+        Play.Hero.Set("currentHP", 1);
         string output = Play.Do("click SkipButton\nwait 15\nshow");
 
         Assert.Contains("Info: You have been defeated...", output);
@@ -129,7 +127,7 @@ public class BattleTests
     public void DamageTakesDefenceArmourIgnoreAndNeverHeals()
     {
         Play.Start(Encounter);
-        Unit hero = Hero;
+        Unit hero = Play.Hero;
         Unit slime = BattleHandler.Instance.EnemyParty.Units[0];
         slime.Set("magicalDefence", 5).Set("physicalDefencePercent", 50);
 
@@ -149,9 +147,9 @@ public class BattleTests
         Play.Do("click SkipButton\nwait 4\n");
 
         Assert.Equal(BattleState.START, BattleHandler.Instance.state);
-        Assert.Equal(30, Hero.UnitExp);
+        Assert.Equal(30, Play.Hero.UnitExp);
         Play.Do("exit SlimeField\nwait 3\n");
-        Assert.Equal(30, Hero.UnitExp);
+        Assert.Equal(30, Play.Hero.UnitExp);
         Assert.Equal(BattleState.START, BattleHandler.Instance.state);
     }
 }

@@ -7,8 +7,6 @@ using Xunit;
 
 public class DialogueTests
 {
-    static Unit Hero => PlayerUnit.Instance.AllyParty.PlayerUnit;
-
     static GameObject Find(string name) => Host.SceneObjects().First(o => o.name == name);
 
     [Fact]
@@ -58,11 +56,11 @@ public class DialogueTests
     public void KeenDiscernmentChangesTheEldersGreeting()
     {
         string plain = Play.Start("enter Elder\nwait 2\nshow\npress Jump\nclick Answer(Clone) 2\npress Jump\n");
-        Hero.AddExp(50);
+        Play.Hero.AddExp(50);
         string keen = Play.Do("click StatsButton\nclick UpgradeDiscernment\nenter Elder\nwait 2\nshow\n");
 
         Assert.Contains("Line: Welcome, traveller.", plain);
-        Assert.Equal(2, Hero.unitUpgrade.Discrisment.Level);
+        Assert.Equal(2, Play.Hero.unitUpgrade.Discrisment.Level);
         Assert.Contains("Line: You have a keen eye, traveller.", keen);
     }
 
@@ -70,7 +68,7 @@ public class DialogueTests
     public void StatsPageReopensAndUpgradesSpendPoints()
     {
         string before = Play.Start("click StatsButton\nclick UpgradeReaction\nclick CloseButton\nclick StatsButton\nshow\nclick CloseButton\n");
-        Hero.AddExp(50);
+        Play.Hero.AddExp(50);
         string after = Play.Do("click StatsButton\nclick UpgradeReaction\nclick UpgradeReaction\nclick CloseButton\nclick StatsButton\nshow\n");
 
         Assert.Contains("StatsPage/LVL: Level: 1", before);

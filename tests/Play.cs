@@ -18,6 +18,9 @@ static class Play
         return Do(commands);
     }
 
+    // The hero of the game now running.
+    public static Unit Hero => PlayerUnit.Instance.AllyParty.PlayerUnit;
+
     public static string Do(string commands)
     {
         StringWriter output = new StringWriter();

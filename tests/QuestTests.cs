@@ -12,8 +12,6 @@ public class QuestTests
     // The herb quest's offer goes on to its last line after the answer.
     const string TakeHerbQuest = "enter Elder\nwait 1\npress Jump\nwait 1\nclick Answer(Clone) 1\npress Jump\n";
 
-    static Unit Hero => PlayerUnit.Instance.AllyParty.PlayerUnit;
-
     static Quest Get(string id) => QuestManager.Instance.GetQuestMap()[id];
 
     static ItemData Item(string name) => Inventory.Instance.GetDatabase().items.First(i => i.name == name);
@@ -48,8 +46,8 @@ public class QuestTests
         Assert.Contains("Elder/QuestIcon/CanStart: !", offered);
         Assert.DoesNotContain("CanStart", taken);
         Assert.Equal(QuestState.FINISHED, Get("SlimeQuest").state);
-        Assert.Equal(2, Hero.UnitLevel);
-        Assert.Equal(110, Hero.UnitExp); // 60 from the battle, 100 from the quest, 50 spent on the level
+        Assert.Equal(2, Play.Hero.UnitLevel);
+        Assert.Equal(110, Play.Hero.UnitExp); // 60 from the battle, 100 from the quest, 50 spent on the level
         Assert.Equal(herbs + 2, Count("Herb"));
         // The herb quest, gated by this one and level 2, may start now at the Elder.
         Assert.Equal(QuestState.CAN_START, Get("HerbQuest").state);
@@ -98,7 +96,7 @@ public class QuestTests
         Assert.Contains("Elder/HerbQuest/QuestIcon/CanFinish: ?", collected);
         Assert.Equal(QuestState.FINISHED, Get("HerbQuest").state);
         Assert.Equal(1, Count("LeatherHat"));
-        Assert.Equal(200, Hero.UnitExp);
+        Assert.Equal(200, Play.Hero.UnitExp);
     }
 
     [Fact]
@@ -109,7 +107,7 @@ public class QuestTests
 
         Assert.Equal(QuestState.FAILED, Get("HerbQuest").state);
         Assert.Equal(0, Count("LeatherHat"));
-        Assert.Equal(50, Hero.UnitExp);
+        Assert.Equal(50, Play.Hero.UnitExp);
         Assert.DoesNotContain(Host.SceneObjects(), o => o.name == "Well(Clone)" || o.name == "Thief(Clone)" || o.name == "CollectHerbs(Clone)");
     }
 

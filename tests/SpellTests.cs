@@ -9,9 +9,7 @@ public class SpellTests
     const string Battle = "enter SlimeField\nwait 10\nclick SpellsButton\n";
     const string EndTurn = "click BackButton\nclick SkipButton\nwait 15\n";
 
-    static Unit Hero => PlayerUnit.Instance.AllyParty.PlayerUnit;
-
-    static UnitEffect Effect(string name) => Hero.UnitActivedEffects.FirstOrDefault(e => e.EffectName == name);
+    static UnitEffect Effect(string name) => Play.Hero.UnitActivedEffects.FirstOrDefault(e => e.EffectName == name);
 
     [Fact]
     public void SpellsMenuListsTheHerosSpellsAndSelectionFillsTheTooltip()
@@ -31,16 +29,16 @@ public class SpellTests
         string cast = Play.Start(Battle + "click SpellCell(Clone) 2\nshow\n");
         Assert.Contains("ManaPoints/PointCell(Clone): 0", cast);
         Assert.Contains("PlayerHUD/Effects/EffectCell(Clone)/Duration: 3", cast);
-        Assert.Equal(1, Hero.Reaction); // Drowsiness
+        Assert.Equal(1, Play.Hero.Reaction); // Drowsiness
 
-        Hero.Set("currentHP", 40);
+        Play.Hero.Set("currentHP", 40);
         string turn = Play.Do(EndTurn + "show\n");
         Assert.Contains("DamageText(Clone): +4", turn);
         Assert.Equal(2, Effect("Regeneration").Duratation);
 
         Play.Do(EndTurn);
         Assert.Null(Effect("Drowsiness"));
-        Assert.Equal(2, Hero.Reaction);
+        Assert.Equal(2, Play.Hero.Reaction);
     }
 
     [Fact]
@@ -49,8 +47,8 @@ public class SpellTests
         Play.Start(Battle + "click SpellCell(Clone) 2\n" + EndTurn + "click SpellsButton\nclick SpellCell(Clone) 2\n");
 
         Assert.Equal(3, Effect("Regeneration").Duratation);
-        Assert.Equal(2, Hero.UnitActivedEffects.Count);
-        Assert.Equal(1, Hero.Reaction);
+        Assert.Equal(2, Play.Hero.UnitActivedEffects.Count);
+        Assert.Equal(1, Play.Hero.Reaction);
     }
 
     [Fact]
@@ -59,7 +57,7 @@ public class SpellTests
         Play.Start(Battle + "click SpellCell(Clone) 2\nclick SpellCell(Clone) 3\nclick SpellCell(Clone) 4\n");
 
         Assert.Null(Effect("Cleansing"));
-        Assert.Equal(4, Hero.Aura); // 10 less two casts of 3
+        Assert.Equal(4, Play.Hero.Aura); // 10 less two casts of 3
     }
 
     [Fact]
@@ -69,12 +67,12 @@ public class SpellTests
         Unit slime = BattleHandler.Instance.EnemyParty.Units[0];
         int hp = slime.CurrentHP;
 
-        Hero.TakeDamage(1, 0, 0, WeaponType.Physical, slime);
+        Play.Hero.TakeDamage(1, 0, 0, WeaponType.Physical, slime);
         Assert.Equal(hp - 5, slime.CurrentHP);
         Assert.Equal(1, Effect("AuraSpikes").Duratation);
 
-        Hero.TakeDamage(1, 0, 0, WeaponType.Physical, slime);
-        Hero.TakeDamage(1, 0, 0, WeaponType.Physical, slime);
+        Play.Hero.TakeDamage(1, 0, 0, WeaponType.Physical, slime);
+        Play.Hero.TakeDamage(1, 0, 0, WeaponType.Physical, slime);
         Assert.Null(Effect("AuraSpikes"));
         Assert.Equal(hp - 10, slime.CurrentHP);
     }
@@ -85,7 +83,7 @@ public class SpellTests
         Play.Start(Battle + "click SpellCell(Clone) 2\nclick SpellCell(Clone) 4\n");
         Assert.Null(Effect("Drowsiness"));
         Assert.NotNull(Effect("Regeneration"));
-        Assert.Equal(2, Hero.Reaction);
+        Assert.Equal(2, Play.Hero.Reaction);
 
         Play.Do(EndTurn + "click SpellsButton\nclick SpellCell(Clone) 2\n");
         Assert.Null(Effect("Drowsiness"));
@@ -119,7 +117,7 @@ public class SpellTests
     public void EndlessEffectsKeepTheirDurationAndOneTimeEffectsAreNeverStored()
     {
         Play.Start(Battle);
-        Unit hero = Hero;
+        Unit hero = Play.Hero;
         hero.AddEffect(new UnitEffect("Ward", null, new[] { new EffectStat { stat = StatToChange.CurrentHp, amountToChangeStat = 1 } }, 2, false, hero, true, 1, true));
         hero.AddEffect(new UnitEffect("Burst", null, new EffectStat[0], 1, true, hero, true, 1, false));
 

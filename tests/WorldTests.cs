@@ -9,7 +9,6 @@ using Xunit;
 // Walking, scene changes, the Forest's wolf, and saving and loading across runs.
 public class WorldTests
 {
-    static Unit Hero => PlayerUnit.Instance.AllyParty.PlayerUnit;
     static Vector3 At => PlayerController.Instance.transform.position;
 
     static string NewDir() => Path.Combine(Path.GetTempPath(), "rpg-world-" + Guid.NewGuid().ToString("N"));
@@ -32,8 +31,8 @@ public class WorldTests
     {
         string dir = NewDir();
         Play.Start("", dir);
-        Hero.AddExp(30);
-        int spells = Hero.UnitSpells.Spells.Count;
+        Play.Hero.AddExp(30);
+        int spells = Play.Hero.UnitSpells.Spells.Count;
 
         string output = Play.Do("enter ForestExit\nwait 0.1\nshow\nenter Chest\nwait 0.1\n");
         Assert.Contains("scene: Forest", output);
@@ -46,9 +45,9 @@ public class WorldTests
         Assert.Equal("Village", SceneManager.GetActiveScene().name);
         Assert.Equal(new Vector3(9, 0, 0), At);
         Assert.Equal(new[] { "Hero", "Mira" }, PlayerUnit.Instance.AllyParty.Units.Select(u => u.UnitName));
-        Assert.Equal(30, Hero.UnitExp);
-        Assert.Equal(60, Hero.MaxHP);
-        Assert.Equal(spells, Hero.UnitSpells.Spells.Count);
+        Assert.Equal(30, Play.Hero.UnitExp);
+        Assert.Equal(60, Play.Hero.MaxHP);
+        Assert.Equal(spells, Play.Hero.UnitSpells.Spells.Count);
         Assert.Equal(1, Inventory.Instance.TryToGetItemCount(7));
         Assert.Empty(Host.Exceptions);
     }
@@ -74,8 +73,8 @@ public class WorldTests
         string dir = NewDir();
         Play.Start("wait 0.1\n", dir);
         Assert.Equal(Vector3.zero, At);
-        Assert.Equal(0, Hero.UnitExp);
-        Hero.AddExp(30);
+        Assert.Equal(0, Play.Hero.UnitExp);
+        Play.Hero.AddExp(30);
         Play.Do("enter Elder\nwait 2\npress Jump\nclick Answer(Clone) 1\npress Jump\n" // takes the slime quest
             + "enter ForestExit\nwait 0.1\nenter Chest\nenter VillageExit\nwait 0.1\naxis 0 1\nwait 0.5\naxis 0 0\nwait 0.5\n");
         Vector3 stood = At;
@@ -83,7 +82,7 @@ public class WorldTests
 
         string output = Play.Start("wait 0.1\ninspect Player\ninspect WisdomCheck\nenter Elder\nwait 2\nshow\n", dir);
         Assert.Contains("Player at " + stood, output);
-        Assert.Equal(30, Hero.UnitExp);
+        Assert.Equal(30, Play.Hero.UnitExp);
         Assert.Equal(1, Inventory.Instance.TryToGetItemCount(7));
         Assert.Equal(QuestState.IN_PROGRESS, QuestManager.Instance.GetQuestMap()["SlimeQuest"].state);
         Assert.Contains("no active object: WisdomCheck", output);
