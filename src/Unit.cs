@@ -551,7 +551,7 @@ public class Unit
     //Actions after battle
     public void ResetUnitBattleProperties()
     {
-        for (int i = 0; i < UnitActivedEffects.Count; i++)
+        for (int i = UnitActivedEffects.Count - 1; i >= 0; i--)
         {
             UnitActivedEffects[i].OnEffectEnd();
         }

@@ -42,13 +42,19 @@ public class SpellTests
     }
 
     [Fact]
-    public void CastingTwiceKeepsTheLongerDurationWithoutStacking()
+    public void CastingTwiceKeepsTheLongerDurationWithoutStackingAndTheBattlesEndEndsBoth()
     {
         Play.Start(Battle + "click SpellCell(Clone) 2\n" + EndTurn + "click SpellsButton\nclick SpellCell(Clone) 2\n");
 
         Assert.Equal(3, Effect("Regeneration").Duratation);
         Assert.Equal(2, Play.Hero.UnitActivedEffects.Count);
         Assert.Equal(1, Play.Hero.Reaction);
+
+        foreach (Unit slime in BattleHandler.Instance.EnemyParty.Units) slime.Set("currentHP", 1);
+        Play.Do("click BackButton\nclick AttackButton\nclick EnemyPanel(Clone) 1\nwait 3\nclick SkipButton\nwait 5\n");
+        Assert.Equal(BattleState.START, BattleHandler.Instance.state);
+        Assert.Empty(Play.Hero.UnitActivedEffects);
+        Assert.Equal(2, Play.Hero.Reaction);
     }
 
     [Fact]
