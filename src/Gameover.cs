@@ -11,6 +11,7 @@ public class Gameover : Singleton<Gameover>
     {
         Time.timeScale = 0;
         SaveSystem.DeleteData();
+        Destroy(Singleton<SaveManager>.Instance);
         gameoverPanel.SetActive(true);
     }
 }

@@ -102,6 +102,9 @@ public class BattleTests
         Assert.Contains("GameoverPanel/Text: Game over", output);
         Assert.Equal(0, Time.timeScale);
         Assert.False(File.Exists(Path.Combine(save, "SaveData.dat")));
+
+        Application.Quit();
+        Assert.False(File.Exists(Path.Combine(save, "SaveData.dat")));
     }
 
     [Fact]
