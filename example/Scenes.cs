@@ -202,7 +202,7 @@ namespace Example
             }
             foreach (StatToChange stat in new[] { StatToChange.MaxHealth, StatToChange.MaxStamina, StatToChange.Reaction, StatToChange.MaxAura,
                 StatToChange.Discernment, StatToChange.PhysicalDefence, StatToChange.MagicalDefence, StatToChange.PhysicalDefencePercent, StatToChange.MagicalDefencePercent })
-                Button("Upgrade" + stat, page, upgrade, "UpgradePlayerCharacteristic", (int)stat);
+                Button("Upgrade" + stat, page, upgrade, "UpgradePlayerCharacteristic", (int)stat).onClick.AddPersistentListener(stats, "UpdatePlayerInfo");
             MenuPanel statsPanel = Obj("StatsMenu", menu.transform).AddComponent<MenuPanel>().Set("PanelName", "Stats").Set("PanelGameObject", statsPage);
             Button("StatsButton", buttons, statsPanel, "OpenPanel");
             Button("CloseButton", page, statsPanel, "ClosePanel");

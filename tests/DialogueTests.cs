@@ -69,7 +69,7 @@ public class DialogueTests
     {
         string before = Play.Start("click StatsButton\nclick UpgradeReaction\nclick CloseButton\nclick StatsButton\nshow\nclick CloseButton\n");
         Play.Hero.AddExp(50);
-        string after = Play.Do("click StatsButton\nclick UpgradeReaction\nclick UpgradeReaction\nclick CloseButton\nclick StatsButton\nshow\n");
+        string after = Play.Do("click StatsButton\nclick UpgradeReaction\nclick UpgradeReaction\nshow\n");
 
         Assert.Contains("StatsPage/LVL: Level: 1", before);
         Assert.Contains("StatsPage/Reaction: Reaction: 2", before);
