@@ -44,6 +44,7 @@ namespace UnityEngine
         public static void Click(GameObject go)
         {
             if (go == null) return;
+            Engine.RunStarts();
             foreach (UI.Button b in go.GetComponents<UI.Button>())
             {
                 if (b.interactable) b.onClick.Invoke();
@@ -60,6 +61,7 @@ namespace UnityEngine
         public static void Select(GameObject go)
         {
             if (go == null) return;
+            Engine.RunStarts();
             UI.Selectable s = go.GetComponent<UI.Selectable>();
             if (s != null) s.Select();
             else Engine.Select(go);

@@ -60,7 +60,7 @@ public class QuestTests
     [Fact]
     public void QuestLogShowsStartedQuestsAndTheirSteps()
     {
-        string none = Play.Start("wait 0.1\nclick QuestsButton\nshow\nclick CloseButton\n");
+        string none = Play.Start("click QuestsButton\nshow\nclick CloseButton\n");
         string started = Play.Do(TakeSlimeQuest + "click QuestsButton\nshow\nclick CloseButton\n");
         KillSlimes(2);
         string killed = Play.Do("wait 0.1\nclick QuestsButton\nshow\n");
