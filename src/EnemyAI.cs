@@ -27,8 +27,8 @@ public class EnemyAI : MonoBehaviour
             Vector3 targetDir = transform.position - target.position;
             Debug.Log(targetDir);
 
-            // When |x| equals |y|, no step is added and the destination stays the same.
-            if(Mathf.Abs(targetDir.x) > Mathf.Abs(targetDir.y))
+            // When |x| equals |y|, the step is along x.
+            if(Mathf.Abs(targetDir.x) >= Mathf.Abs(targetDir.y))
             {
                 if (targetDir.x < 0)
                 {

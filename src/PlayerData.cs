@@ -37,6 +37,9 @@ public class PlayerData
                 PlayerUnit.Instance.AllyParty.Units[i] = unit;
             }
         }
+        // Allies that the save does not hold leave the party.
+        while (PlayerUnit.Instance.AllyParty.Units.Count > allyUnits.Length)
+            PlayerUnit.Instance.AllyParty.RemoveUnit(allyUnits.Length);
         var PlayerUnitData = JsonUtility.FromJson<Unit>(this.PlayerUnitData);
         PlayerUnitData.UnitSpells.Spells = JsonUtility.FromJson<UnitSpellData>(PlayerSpells).LoadSpells(PlayerUnit.Instance.spellDatabase);
         PlayerUnit.Instance.AllyParty.PlayerUnit.LoadUnit(PlayerUnitData);

@@ -1,5 +1,8 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Unity.VisualScripting;
 
@@ -19,8 +22,8 @@ public class SaveSystem:MonoBehaviour
       string Path = Application.persistentDataPath +"/SaveData.dat";
       if (File.Exists(Path))
       {
-         BinaryFormatter formatter = new BinaryFormatter();
-         FileStream stream = new FileStream(Path, FileMode.Open);
+         BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveDataBinder() };
+         using FileStream stream = new FileStream(Path, FileMode.Open);
          GameData gameData  = formatter.Deserialize(stream) as GameData;
           stream.Close();
          return gameData;
@@ -38,6 +41,28 @@ public class SaveSystem:MonoBehaviour
       if (File.Exists(Path))
       {
         File.Delete(Path);
+      }
+   }
+
+   // The save file lies in a folder the user can write to, so only the save's own classes, and the
+   // lists and dictionaries that hold them, are read back from it.
+   private class SaveDataBinder : SerializationBinder
+   {
+      private static readonly System.Type[] Collections =
+         { typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>), EqualityComparer<int>.Default.GetType().GetGenericTypeDefinition() };
+
+      public override System.Type BindToType(string assemblyName, string typeName)
+      {
+         System.Type type = System.Type.GetType(typeName + ", " + assemblyName);
+         if (type == null || !IsSaveType(type)) throw new SerializationException("Not a save data type: " + typeName);
+         return type;
+      }
+
+      private static bool IsSaveType(System.Type type)
+      {
+         if (type.IsArray) return IsSaveType(type.GetElementType());
+         if (type.IsGenericType) return Collections.Contains(type.GetGenericTypeDefinition()) && type.GetGenericArguments().All(IsSaveType);
+         return type.Assembly == typeof(GameData).Assembly || type.IsPrimitive || type == typeof(string);
       }
    }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using Example;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
@@ -65,6 +68,17 @@ public class WorldTests
         Assert.Equal(At, wolf.transform.position);
         Assert.Equal(new Vector3(-9, 0, 0), At);
         Assert.Empty(Host.Exceptions);
+
+        // From a cell, a target as far off along x as along y is walked to as well.
+        Play.Start("enter ForestExit\nwait 0.2\n");
+        wolf = UnityEngine.Object.FindObjectOfType<EnemyAI>().gameObject;
+        Transform mark = new GameObject("Mark").transform;
+        mark.position = new Vector3(-6, 2, 0);
+        wolf.transform.position = new Vector3(-4, 0, 0);
+        wolf.GetComponent<NavMeshAgent>().SetDestination(wolf.transform.position);
+        wolf.GetComponent<EnemyAI>().Set("target", mark).Set("movePos", wolf.transform.position);
+        Play.Do("wait 5\n");
+        Assert.Equal(mark.position, wolf.transform.position);
     }
 
     [Fact]
@@ -78,6 +92,7 @@ public class WorldTests
         Play.Do("enter Elder\nwait 2\npress Jump\nclick Answer(Clone) 1\npress Jump\n" // takes the slime quest
             + "enter ForestExit\nwait 0.1\nenter Chest\nenter VillageExit\nwait 0.1\naxis 0 1\nwait 0.5\naxis 0 0\nwait 0.5\n");
         Vector3 stood = At;
+        PlayerUnit.Instance.AllyParty.RemoveUnit(1);
         Application.Quit();
 
         string output = Play.Start("wait 0.1\ninspect Player\ninspect WisdomCheck\nenter Elder\nwait 2\nshow\n", dir);
@@ -87,10 +102,16 @@ public class WorldTests
         Assert.Equal(QuestState.IN_PROGRESS, QuestManager.Instance.GetQuestMap()["SlimeQuest"].state);
         Assert.Contains("no active object: WisdomCheck", output);
         Assert.Contains("Line: Have you dealt with the slimes?", output);
+        Assert.Equal(new[] { "Hero" }, PlayerUnit.Instance.AllyParty.Units.Select(u => u.UnitName));
 
         output = Play.Do("press Jump\nenter ForestExit\nwait 0.1\ninspect Chest\ninspect VillageExit\n");
         Assert.Contains("no active object: Chest", output);
         Assert.Contains("VillageExit at", output);
         Assert.Empty(Host.Exceptions);
+
+        // A save file that holds anything but the save's own data is refused.
+        using (FileStream stream = File.Create(Path.Combine(dir, "SaveData.dat")))
+            new BinaryFormatter().Serialize(stream, new Version(1, 0));
+        Assert.Throws<SerializationException>(() => SaveSystem.LoadData());
     }
 }
