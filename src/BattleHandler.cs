@@ -117,8 +117,8 @@ public class BattleHandler : Singleton<BattleHandler>
         }
 
         AllyParty.PlayerUnit.unitHUD.UpdateHUD(AllyParty.PlayerUnit);
-        // Uses whatever enemy index was selected in the previous battle, so it must be in range
-        // for the new party.
+        // The first enemy is selected, whatever was selected in the previous battle.
+        selectedEnemyUnit = 0;
         enemyParty.Units[selectedEnemyUnit].unitHUD.UpdateHUD(enemyParty.Units[selectedEnemyUnit]);
 
         LocalizedString blocalstring = new LocalizedString("BattleUI", "BattleBegin");
@@ -251,8 +251,10 @@ public class BattleHandler : Singleton<BattleHandler>
             }, delegate ()
             {
                 StartCoroutine(OnUnitDead(AttackedUnitDead, AttackedUnit));
-                // The same unit keeps attacking until it runs out of points.
-                UnitAttack(PartyID, unit, attackedParty);
+                // The same unit keeps attacking until it runs out of points; a unit that died in its
+                // own strike has already handed its turn on.
+                if (unit.CurrentHP > 0)
+                    UnitAttack(PartyID, unit, attackedParty);
             },
             AttackedUnit,
             unit.UnitEquipment.UnitWeapon);

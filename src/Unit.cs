@@ -230,8 +230,7 @@ public class Unit
     #region Units Actions
     /// <summary>
     /// Returns true when the hit leaves HP at 0. Flat defence reduced by ArmorIgnore is taken off
-    /// first, then the result is divided by the percent term. ArmorIgnoreDamage is added afterwards
-    /// and is never reduced.
+    /// first, then the percent defence. ArmorIgnoreDamage is added afterwards and is never reduced.
     /// </summary>
     public bool TakeDamage(int damage, int ArmorIgnore, int ArmorIgnoreDamage, WeaponType weaponType,Unit unitDoingAttack)
     {
@@ -251,10 +250,10 @@ public class Unit
             {
                 PhysicalDamage = 0;
             }
-            // The integer division physicalDefencePercent / 100 gives 0 for values from 0 to 99,
-            // so the divisor is 1. Example: damage 30, defence 10, ArmorIgnore 4 gives 30 - 6 =
-            // 24. A percent from 100 to 199 makes the divisor 0.
-            TotalDamage = (damage - PhysicalDamage) / (1 - physicalDefencePercent / 100);
+            // The percent defence then takes its share off. Example: damage 30, defence 10,
+            // ArmorIgnore 4 and 50 percent give (30 - 6) * 50 / 100 = 12; 100 percent or more blocks
+            // it all.
+            TotalDamage = (damage - PhysicalDamage) * System.Math.Max(0, 100 - physicalDefencePercent) / 100;
         }
         //MagicalDamage
         else if (weaponType == WeaponType.Magic)
@@ -264,7 +263,7 @@ public class Unit
             {
                 MagicalDamage = 0;
             }
-            TotalDamage = (damage - MagicalDamage) / ((1 - magicalDefencePercent / 100));
+            TotalDamage = (damage - MagicalDamage) * System.Math.Max(0, 100 - magicalDefencePercent) / 100;
         }
         // A hit never heals; TotalDamage is clamped at 0 before the bonus is added.
         if (TotalDamage < 0)
@@ -695,5 +694,7 @@ public class Unit
             magicalDefencePercent  += newItem.magicalDefencePercent;
             physicalDefencePercent += newItem.physicalDefencePercent;
         }
+        if (currentHP > maxHP)
+            currentHP = maxHP;
     }
 }

@@ -127,14 +127,13 @@ public class UnitEffect
     }
 
     /// <summary>
-    /// Reverts every non-HP stat, including ones that were not passive, then removes the effect by
-    /// name.
+    /// Reverts the passive non-HP stats that InitEffect applied, then removes the effect by name.
     /// </summary>
     public virtual void OnEffectEnd()
     {
         for (int i=0; i < stat.Length; i++)
         {
-            if (stat[i].stat != StatToChange.CurrentHp)
+            if (stat[i].PassiveEffect && stat[i].stat != StatToChange.CurrentHp)
             {
                 UnitInEffect.ChangeEffectStats(stat[i].stat, false, stat[i].amountToChangeStat);
             }

@@ -79,9 +79,13 @@ public class BattleTests
     [Fact]
     public void EscapeEndsOnlyABattleThatAllowsIt()
     {
-        string escaped = Play.Run(Encounter + "click EscapeButton\nshow\n", seed: 1);
+        string escaped = Play.Start(Encounter + "click AttackButton\nselect EnemyPanel(Clone) 2\nclick EscapeButton\nshow\n", seed: 1);
         Assert.Contains("Info: You got away safely.", escaped);
         Assert.Equal(BattleState.START, BattleHandler.Instance.state);
+        // The next battle (the slime guard: one slime) starts, though the second slime was selected.
+        Play.Do("wait 13\n");
+        Assert.Equal(BattleState.PLAYERTURN, BattleHandler.Instance.state);
+        Assert.Empty(Host.Exceptions);
 
         Play.Start(Encounter + "click EscapeButton\n", seed: 2);
         Assert.Equal(BattleState.PLAYERTURN, BattleHandler.Instance.state);
@@ -136,9 +140,12 @@ public class BattleTests
 
         Assert.False(slime.TakeDamage(8, 2, 0, WeaponType.Magic, hero)); // 8 - (5 - 2)
         Assert.Equal(11, slime.CurrentHP);
-        Assert.False(slime.TakeDamage(1, 0, 2, WeaponType.Physical, hero)); // 1 - 2 is 0, then 2 more; percents under 100 divide by 1
+        Assert.False(slime.TakeDamage(1, 0, 2, WeaponType.Physical, hero)); // 1 - 2 is 0, then 2 more
         Assert.Equal(9, slime.CurrentHP);
-        Assert.True(slime.TakeDamage(9, 9, 0, WeaponType.Physical, hero));
+        slime.Set("magicalDefencePercent", 100);
+        Assert.False(slime.TakeDamage(8, 0, 0, WeaponType.Magic, hero)); // 100 percent blocks it all
+        Assert.Equal(9, slime.CurrentHP);
+        Assert.True(slime.TakeDamage(20, 9, 0, WeaponType.Physical, hero)); // 50 percent halves it
         Assert.Equal(0, slime.CurrentHP);
     }
 

@@ -39,6 +39,12 @@ public class SpellTests
         Play.Do(EndTurn);
         Assert.Null(Effect("Drowsiness"));
         Assert.Equal(2, Play.Hero.Reaction);
+
+        // A stat that is not passive was never applied, so the end leaves it as it is.
+        UnitEffect focus = new UnitEffect("Focus", null, new[] { new EffectStat { stat = StatToChange.Reaction, amountToChangeStat = 1 } }, 1, false, Play.Hero, true, 1, false);
+        Play.Hero.AddEffect(focus);
+        focus.OnEffectEnd();
+        Assert.Equal(2, Play.Hero.Reaction);
     }
 
     [Fact]
