@@ -58,24 +58,24 @@ public class Quest
 
         for(int i = 0;i < info.questStepsPrefabs.Length; i++)
         {
-            this.questStepStates[i] = questStepStates[i];
+            this.questStepStates[i] = i < questStepStates.Length ? questStepStates[i] : new QuestStepState();
         }
 
-        for (int index = info.questStepsPrefabs.Length; index < questStepStates.Length; index++)
+        // Steps that the save has no entry for start empty, and extra entries are dropped.
+        for (int index = info.questStepsPrefabs.Length; index < info.questStepsPrefabs.Length + questFailStepStates.Length; index++)
         {
-            this.questFailStepStates[index - info.questStepsPrefabs.Length] = questStepStates[index];
+            this.questFailStepStates[index - info.questStepsPrefabs.Length] = index < questStepStates.Length ? questStepStates[index] : new QuestStepState();
         }
 
-        // From here on, questStepStates is the parameter, not the field.
         for(int i = 0; i < this.questStepStates.Length; i++)
         {
             // Status text is rebuilt only for steps that have a non-empty saved state.
-            if(questStepStates[i].state != "")
+            if(this.questStepStates[i].state != "")
             {
                 // This is a little hard to understand so im gonne explain a little. We get the quest step prefab at index i, get the component fo type QuestStep (all quest steps must have QuestStep attached
                 // to them but there may be other additional scripts on quest step gameObjects as well), call GetStatus function that returns status string displayed in UIMenu, we pass this function a string of the state
                 // of this specifc quest step that is saved (quest state saving and loading is explained in DataPersistance.md)
-                questStepStates[i].status = info.questStepsPrefabs[i].GetComponent<QuestStep>().GetStatus(questStepStates[i].state);
+                this.questStepStates[i].status = info.questStepsPrefabs[i].GetComponent<QuestStep>().GetStatus(this.questStepStates[i].state);
             }
             
         }
@@ -283,7 +283,9 @@ public class Quest
         // Called when the quest ends, whether it failed or finished.
         for (int i = 0; i < failQuestStepsObjects.Length; i++)
         {
-            GameObject.Destroy(failQuestStepsObjects[i].gameObject);
+            // A null fail prefab left its slot empty.
+            if (failQuestStepsObjects[i] != null)
+                GameObject.Destroy(failQuestStepsObjects[i].gameObject);
         }
 
         for (int i = 0; i < questSteps.Count; i++)

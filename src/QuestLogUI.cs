@@ -42,7 +42,8 @@ public class QuestLogUI : MonoBehaviour
     }
     private void OnSwitchLocale(Locale locale)
     {
-       selectedButton.onSelectAction.Invoke();
+       if (selectedButton != null)
+           selectedButton.onSelectAction.Invoke();
     }
     public void OnShowUI()
     {

@@ -195,11 +195,11 @@ public class QuestManager : Singleton<QuestManager>
         Dictionary<string, Quest> idToQuestMap = new Dictionary<string, Quest>();
         foreach(QuestInfoSO questInfo in allQuests)
         {
-            // Dictionary.Add throws on a duplicate key, so this warning is followed by an
-            // exception.
+            // A duplicate id is logged and skipped; the first quest with that id stays.
             if(idToQuestMap.ContainsKey(questInfo.id))
             {
                 Debug.LogWarning("Dublicate ID fount when creating quest map: " + questInfo.id);
+                continue;
             }
             idToQuestMap.Add(questInfo.id, LoadQuest(questInfo));
         }

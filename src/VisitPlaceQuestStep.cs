@@ -27,8 +27,8 @@ public class VisitPlaceQuestStep : QuestsStepsOnOneScene
             FinishQuestStep();
             isVisited = true;
             string state = isVisited.ToString();
-            // The visited key differs from the pending key used in UpdateState, so the status text
-            // changes once the player arrives.
+            // The visited key differs from the pending key, so the status text changes once the
+            // player arrives.
             LocalizedString placeV = new LocalizedString("Quests", "VisitedPlaceQuestKey");
             placeV.Add("placeName", PlaceName);
 
@@ -40,7 +40,7 @@ public class VisitPlaceQuestStep : QuestsStepsOnOneScene
     private void UpdateState()
     {
         string state = isVisited.ToString();
-        LocalizedString place = new LocalizedString("Quests", "VisitPlaceQuestKey");
+        LocalizedString place = new LocalizedString("Quests", isVisited ? "VisitedPlaceQuestKey" : "VisitPlaceQuestKey");
         place.Add("placeName", PlaceName);
 
         string status = place.GetLocalizedString();
@@ -49,8 +49,7 @@ public class VisitPlaceQuestStep : QuestsStepsOnOneScene
 
     protected override void SetQuestStepState(string state)
     {
-        // Restoring a visited state finishes the step again, then republishes with the pending key
-        // rather than the visited one.
+        // Restoring a visited state finishes the step again, then republishes its status.
         isVisited = bool.Parse(state);
         if (isVisited)
             FinishQuestStep();

@@ -109,6 +109,15 @@ public class QuestTests
         Assert.Equal(0, Count("LeatherHat"));
         Assert.Equal(50, Play.Hero.UnitExp);
         Assert.DoesNotContain(Host.SceneObjects(), o => o.name == "Well(Clone)" || o.name == "Thief(Clone)" || o.name == "CollectHerbs(Clone)");
+
+        // A quest whose fail step is left empty ends as well.
+        QuestInfoSO noThief = ScriptableObject.CreateInstance<QuestInfoSO>();
+        noThief.id = "HerbQuest";
+        noThief.questStepsPrefabs = Get("HerbQuest").info.questStepsPrefabs;
+        noThief.failQuestPrefabs = new GameObject[] { null };
+        Quest quest = new Quest(noThief);
+        quest.InitializeQuest(QuestManager.Instance.transform);
+        quest.DestroyAllQuestSteps();
     }
 
     [Fact]
@@ -124,5 +133,14 @@ public class QuestTests
         Assert.Contains("QuestPage/Status: Defeat Slime: 1/2", output);
         Assert.Equal(1, Get("SlimeQuest").GetQuestData().questStepIndex);
         Assert.Equal("Report", Host.SceneObjects().First(o => o.name == "Elder").GetComponent<NPCDialogue>().Get<Dialogue>("currentDialogue").name);
+
+        // A save from before the herb quest (two steps, a fail step) gained or lost a step loads.
+        foreach (int saved in new[] { 1, 2, 4 })
+        {
+            Quest quest = new Quest(Get("HerbQuest").info, QuestState.IN_PROGRESS, 0, Enumerable.Range(0, saved).Select(_ => new QuestStepState()).ToArray());
+            quest.InitializeQuest(QuestManager.Instance.transform);
+            Assert.Equal(3, quest.GetQuestData().questStepStates.Length);
+            quest.DestroyAllQuestSteps();
+        }
     }
 }
