@@ -25,7 +25,6 @@ public class SaveSystem:MonoBehaviour
          BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveDataBinder() };
          using FileStream stream = new FileStream(Path, FileMode.Open);
          GameData gameData  = formatter.Deserialize(stream) as GameData;
-          stream.Close();
          return gameData;
       }
       else
