@@ -80,8 +80,8 @@ namespace Example
             };
             AuraSpikesSO spikes = Asset<AuraSpikesSO>("AuraSpikes");
             spikes.effect = Template<AuraSpikes>("AuraSpikes", true, 2, new EffectStat { amountToChangeStat = 5, OnUnitTurnActivate = false });
-            СleansingEffectSO cleansing = Asset<СleansingEffectSO>("Cleansing");
-            cleansing.effect = Template<СleansingEffect>("Cleansing", true, 1);
+            CleansingEffectSO cleansing = Asset<CleansingEffectSO>("Cleansing");
+            cleansing.effect = Template<CleansingEffect>("Cleansing", true, 1);
             cleansing.effect.Endless = true;
             RemoveEffectEffectSO wakeUp = Asset<RemoveEffectEffectSO>("WakeUp");
             wakeUp.effect = Template<RemoveEffect>("WakeUp", true, 1);

@@ -2,20 +2,20 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "NewEffect", menuName = "Effects/Сleansing")]
-public class СleansingEffectSO : BaseUnitEffectSO, IUnitEffect
+public class CleansingEffectSO : BaseUnitEffectSO, IUnitEffect
 {
-    public СleansingEffect effect;
+    public CleansingEffect effect;
 
     public override UnitEffect GetEffect(Unit UnitAppliedEffect, Unit UnitInEffect)
     {
-        return new СleansingEffect(effect, UnitAppliedEffect, UnitInEffect);
+        return new CleansingEffect(effect, UnitAppliedEffect, UnitInEffect);
     }
 }
 
 [System.Serializable]
-public class СleansingEffect : UnitEffect
+public class CleansingEffect : UnitEffect
 {
-    public СleansingEffect(UnitEffect effect, Unit unit, Unit UnitInEffect) : base(effect, UnitInEffect) { }
+    public CleansingEffect(UnitEffect effect, Unit unit, Unit UnitInEffect) : base(effect, UnitInEffect) { }
 
     /// <summary>
     /// Removes non-positive effects now and again each time a new effect is added.
