@@ -30,9 +30,9 @@ public class BattleHandler : Singleton<BattleHandler>
     public EnemyParty EnemyParty{ get => enemyParty; }
 
 
-    public void StartBattle(EnemyParty EnemyUnit)
+    public void StartBattle(EnemyParty party)
     {
-        enemyParty = EnemyUnit;
+        enemyParty = party;
         // Setup waits until the transition image has played its start event.
         UI.TransitionImageSetStartEvent(delegate ()
         {
@@ -121,9 +121,9 @@ public class BattleHandler : Singleton<BattleHandler>
         selectedEnemyUnit = 0;
         enemyParty.Units[selectedEnemyUnit].unitHUD.UpdateHUD(enemyParty.Units[selectedEnemyUnit]);
 
-        LocalizedString blocalstring = new LocalizedString("BattleUI", "BattleBegin");
-        blocalstring.Add("PartyName", enemyParty.PartyString);
-        UI.UpdateTextLocalizedString(blocalstring);
+        LocalizedString battleBeginString = new LocalizedString("BattleUI", "BattleBegin");
+        battleBeginString.Add("PartyName", enemyParty.PartyString);
+        UI.UpdateTextLocalizedString(battleBeginString);
 
         AllyParty.PlayerUnit.UpdateAvaiablePoints();
 
@@ -170,10 +170,10 @@ public class BattleHandler : Singleton<BattleHandler>
     {
         // WAIT blocks the button handlers while the attack animation plays.
         state = BattleState.WAIT;
-        LocalizedString battleString2 = new LocalizedString("BattleUI", "UnitAttackKey");
-        battleString2.Add("Unit_name", AllyParty.PlayerUnit.UnitNameString);
-        battleString2.Add("Weapon_name", AllyParty.PlayerUnit.UnitEquipment.UnitWeapon.NameLocalizedString);
-        UI.UpdateTextLocalizedString(battleString2);
+        LocalizedString attackString = new LocalizedString("BattleUI", "UnitAttackKey");
+        attackString.Add("Unit_name", AllyParty.PlayerUnit.UnitNameString);
+        attackString.Add("Weapon_name", AllyParty.PlayerUnit.UnitEquipment.UnitWeapon.NameLocalizedString);
+        UI.UpdateTextLocalizedString(attackString);
         Unit enemyUnit = enemyParty.Units[selectedEnemyUnit];
         bool isDead = false;
         AllyParty.PlayerUnit.BattleUnit.Attack(delegate ()
@@ -227,10 +227,10 @@ public class BattleHandler : Singleton<BattleHandler>
             AttackedUnit.unitHUD.UpdateHUD(AttackedUnit);
             bool AttackedUnitDead = false;
 
-            LocalizedString battleString2 = new LocalizedString("BattleUI", "UnitAttackKey");
-            battleString2.Add("Unit_name", unit.UnitNameString);
-            battleString2.Add("Weapon_name", unit.UnitEquipment.UnitWeapon.NameLocalizedString);
-            UI.UpdateTextLocalizedString(battleString2);
+            LocalizedString attackString = new LocalizedString("BattleUI", "UnitAttackKey");
+            attackString.Add("Unit_name", unit.UnitNameString);
+            attackString.Add("Weapon_name", unit.UnitEquipment.UnitWeapon.NameLocalizedString);
+            UI.UpdateTextLocalizedString(attackString);
 
             //animation
             unit.BattleUnit.Attack(delegate () {
@@ -295,10 +295,9 @@ public class BattleHandler : Singleton<BattleHandler>
             return;
         }
 
-        EnemyUnit enemy;
-        enemy = enemyParty.Units[EnemyPartyID] as EnemyUnit;
-        // SetUnitTurn returns true when the unit has no points, and then this unit is retried with
-        // the same index.
+        Unit enemy = enemyParty.Units[EnemyPartyID];
+        // SetUnitTurn returns true when the unit's effects killed it; a dead enemy has left its
+        // party, so the same index now holds the next one.
         if (!enemy.SetUnitTurn())
         {
             SelectBattleUnit(EnemyPartyID, enemyParty);
@@ -325,22 +324,21 @@ public class BattleHandler : Singleton<BattleHandler>
             return;
         }
         var ally = AllyParty.Units[AllyPartyID];
-        bool isZeroPoints = ally.SetUnitTurn();
+        bool isDead = ally.SetUnitTurn();
         SelectBattleUnit(AllyPartyID, AllyParty);
-        if (!isZeroPoints)
+        if (!isDead)
         {
             UnitAttack(AllyPartyID, ally, enemyParty);
         } else
         {
-            // With only the player in the party, a pointless ally hands over to enemy 0.
+            // With only the player left in the party, a dead ally hands over to enemy 0.
             if (AllyParty.Units.Count <= 1)
             {
                 state = BattleState.ENEMYTURN;
                 EnemyTurn(0);
                 return;
             }
-            // Retries the same ally; this recursion only ends if SetUnitTurn eventually reports
-            // points.
+            // A dead ally has left its party, so the same index now holds the next one.
             AllyTurn(AllyPartyID);
         }
     }
