@@ -71,17 +71,17 @@ public class UnitMenuUI : MonoBehaviour
         AuraStringEvent.StringReference["0"] = maxAuraIntVariable;
         AuraStringEvent.RefreshString();
 
-        IntVariable DiscernmentIntIntVariable = new IntVariable();
-        DiscernmentIntIntVariable.Value = unit.Discernment;
-        DiscernmentStringEvent.StringReference["0"] = DiscernmentIntIntVariable;
+        IntVariable DiscernmentIntVariable = new IntVariable();
+        DiscernmentIntVariable.Value = unit.Discernment;
+        DiscernmentStringEvent.StringReference["0"] = DiscernmentIntVariable;
         DiscernmentStringEvent.RefreshString();
 
 
         // The field named for strength is filled from PhysicalDefencePercent; the label shown
         // depends on the string entry bound to this event.
-        IntVariable physicalStrenghtIntVariable = new IntVariable();
-        physicalStrenghtIntVariable.Value = unit.PhysicalDefencePercent;
-        PhysicalStrenghtStringEvent.StringReference["0"] = physicalStrenghtIntVariable;
+        IntVariable physicalDefencePercentIntVariable = new IntVariable();
+        physicalDefencePercentIntVariable.Value = unit.PhysicalDefencePercent;
+        PhysicalStrenghtStringEvent.StringReference["0"] = physicalDefencePercentIntVariable;
         PhysicalStrenghtStringEvent.RefreshString();
 
         IntVariable physicalDefenceIntVariable = new IntVariable();
@@ -90,9 +90,9 @@ public class UnitMenuUI : MonoBehaviour
         PhysicalDefenceStringEvent.RefreshString();
 
         // Likewise, the magic strength label shows MagicalDefencePercent.
-        IntVariable MagicalStrenghtIntVariable = new IntVariable();
-        MagicalStrenghtIntVariable.Value = unit.MagicalDefencePercent;
-        MagicStrenghtStringEvent.StringReference["0"] = MagicalStrenghtIntVariable;
+        IntVariable MagicalDefencePercentIntVariable = new IntVariable();
+        MagicalDefencePercentIntVariable.Value = unit.MagicalDefencePercent;
+        MagicStrenghtStringEvent.StringReference["0"] = MagicalDefencePercentIntVariable;
         MagicStrenghtStringEvent.RefreshString();
         
         IntVariable MagicalDefenceIntVariable = new IntVariable();
@@ -106,8 +106,8 @@ public class UnitMenuUI : MonoBehaviour
         UpgradePointsStringEvent.RefreshString();
 
         UnitHpText.text = unit.CurrentHP.ToString() + "/" + unit.MaxHP.ToString();
-        UnitHealthSlider.maxValue = (float)unit.MaxHP;
-        UnitHealthSlider.value = (float)unit.CurrentHP;
+        UnitHealthSlider.maxValue = unit.MaxHP;
+        UnitHealthSlider.value = unit.CurrentHP;
 
         // No null check: a unit always has a weapon here because unequipping falls back to
         // baseWeapon, which must itself be set.

@@ -14,13 +14,13 @@ public class UnitsDatabase : ScriptableObject
     [ContextMenu("AddNew")]
     public void AddItems()
     {
-        UnitData[] dialogues = Resources.LoadAll<UnitData>("units");
-        for (int i = 0; i < dialogues.Length; i++)
+        UnitData[] units = Resources.LoadAll<UnitData>("units");
+        for (int i = 0; i < units.Length; i++)
         {
-            if (!Units.Contains(dialogues[i]))
+            if (!Units.Contains(units[i]))
             {
-                dialogues[i].UnitID = (int)Units.Count;
-                Units.Add(dialogues[i]);
+                units[i].UnitID = Units.Count;
+                Units.Add(units[i]);
             }
         }
     }
@@ -33,20 +33,20 @@ public class UnitsDatabase : ScriptableObject
     public void ResetItems()
     {
         Units.Clear();
-        UnitData[] dialogues = Resources.LoadAll<UnitData>("units");
-        for (int i = 0; i < dialogues.Length; i++)
+        UnitData[] units = Resources.LoadAll<UnitData>("units");
+        for (int i = 0; i < units.Length; i++)
         {
-            Units.Add(dialogues[i]);
+            Units.Add(units[i]);
         }
     }
     /// <summary>
     /// Returns the list index, or -1 when the asset is not listed.
     /// </summary>
-    public int GetID(UnitData dialogue)
+    public int GetID(UnitData unit)
     {
         for (int i = 0; i < Units.Count; i++)
         {
-            if (Units[i] == dialogue)
+            if (Units[i] == unit)
                 return (i);
         }
         return (-1);
