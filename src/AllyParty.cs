@@ -20,7 +20,6 @@ public class AllyParty : Party
     /// </summary>
     public void AddUnitToParty(UnitData unit)
     {
-        BotUnit Botunit = new BotUnit(unit, Units.Count, this);
-        Units.Add(Botunit);
+        Units.Add(new BotUnit(unit, Units.Count, this));
     }
 }

@@ -13,7 +13,6 @@ public class UnitSavedData
     public UnitSpellData UnitSpellData;
     public UnitSavedData(Unit unit)
     {
-         ItemDatabase database= Inventory.Instance.GetDatabase();
         UnitSpellData = new UnitSpellData(unit.UnitSpells.Spells, PlayerUnit.Instance.spellDatabase);
         UnitDataID = unit.UnitID;
         if (unit.UnitEquipment.BaseWeapon != null) UnitBaseWeaponID = unit.UnitEquipment.BaseWeapon.Id;
